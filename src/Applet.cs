@@ -2,14 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using System.Windows.Forms;
 using System.Diagnostics;
-using DTGUtils;
-using DTGDebugger;
-using DTGInterfaces;
-using DTGSVSupportNet;
-using DTGDlg;
-using DTGHelper;
 
 namespace DRAVEVIO.DTM500.Library
 {

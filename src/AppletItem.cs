@@ -1264,12 +1264,12 @@ namespace DRAVEVIO.DTM500.Library
                             for (intI = 0; intI < intLen; intI++)
                             {
                                 // mark current value in future
-                                objbytArrValues[(int)OctetvalueVectorpart.octetREAD_IDX, intI] = bytAr[intI];
+                                objbytArrValues[(int)AccessIdx.SHADOW_IDX, intI] = bytAr[intI];
                             }
                             // init unused octets
                             for (intI = intLen; intI < intDataLength; intI++)
                             {
-                                objbytArrValues[(int)OctetvalueVectorpart.octetREAD_IDX, intI] = 0;
+                                objbytArrValues[(int)AccessIdx.SHADOW_IDX, intI] = 0;
                             }
                         }
                         else
@@ -1278,16 +1278,16 @@ namespace DRAVEVIO.DTM500.Library
                             for (intI = 0; intI < intLen; intI++)
                             {
                                 // mark current value in future
-                                objbytArrValues[(int)OctetvalueVectorpart.octetLIVE_IDX, intI] = objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
-                                blnModified = blnModified || (objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] != bytAr[intI]);
-                                objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] = bytAr[intI];
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, intI] = objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
+                                blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] != bytAr[intI]);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] = bytAr[intI];
                             }
                             // init unused octets
                             for (intI = intLen; intI < intDataLength; intI++)
                             {
-                                objbytArrValues[(int)OctetvalueVectorpart.octetLIVE_IDX, intI] = objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
-                                blnModified = blnModified || (objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] != 0);
-                                objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] = 0;
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, intI] = objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
+                                blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] != 0);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] = 0;
                             }
                         }
 
@@ -1307,8 +1307,8 @@ namespace DRAVEVIO.DTM500.Library
                                 intI = 0;
                                 while (intI <= intUB)
                                 {
-                                    objbytArrValues[(int)OctetvalueVectorpart.octetWRITE_IDX, intI] =
-                                        objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
+                                    objbytArrValues[(int)AccessIdx.DB_IDX, intI] =
+                                        objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
                                     intI++;
                                 }
                             }
@@ -1411,14 +1411,14 @@ namespace DRAVEVIO.DTM500.Library
                             if (bShadow)
                             {
                                 // mark current value in future
-                                objbytArrValues[(int)OctetvalueVectorpart.octetREAD_IDX, intI] = bytAr[intI];
+                                objbytArrValues[(int)AccessIdx.SHADOW_IDX, intI] = bytAr[intI];
                             }
                             else
                             {
                                 // mark current value in future
-                                objbytArrValues[(int)OctetvalueVectorpart.octetLIVE_IDX, intI] = objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
-                                blnModified = blnModified || (objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] != bytAr[intI]);
-                                objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] = bytAr[intI];
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, intI] = objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
+                                blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] != bytAr[intI]);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] = bytAr[intI];
                             }
                         }
                     }
@@ -1438,13 +1438,13 @@ namespace DRAVEVIO.DTM500.Library
                             for (intI = 0; intI <= intUpperBound; intI++)
                             {
                                 if (bShadow)
-                                    objbytArrValues[(int)OctetvalueVectorpart.octetREAD_IDX, intI] = bytAr1[intI];
+                                    objbytArrValues[(int)AccessIdx.SHADOW_IDX, intI] = bytAr1[intI];
                                 else
                                 {
                                     // mark current value in future
-                                    objbytArrValues[(int)OctetvalueVectorpart.octetLIVE_IDX, intI] = objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
-                                    blnModified = blnModified || (objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] != bytAr1[intI]);
-                                    objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI] = bytAr1[intI];
+                                    objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, intI] = objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
+                                    blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] != bytAr1[intI]);
+                                    objbytArrValues[(int)AccessIdx.VALUE_IDX, intI] = bytAr1[intI];
                                 }
                             }
                         }
@@ -1466,8 +1466,8 @@ namespace DRAVEVIO.DTM500.Library
                             int intUB = objbytArrValues.GetUpperBound(1);
                             while (intI <= intUB)
                             {
-                                objbytArrValues[(int)OctetvalueVectorpart.octetWRITE_IDX, intI] =
-                                    objbytArrValues[(int)OctetvalueVectorpart.octetVALUE_IDX, intI];
+                                objbytArrValues[(int)AccessIdx.DB_IDX, intI] =
+                                    objbytArrValues[(int)AccessIdx.VALUE_IDX, intI];
                                 intI++;
                             }
                         }

@@ -5,12 +5,10 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Runtime.InteropServices;
 
-using EFDTM;
 using System.Timers;
 
 namespace DRAVEVIO.DTM500.Library
 {
-  using DRAVEVIO.DTM500.Library.Internal;
 
   internal class RecordManager :
       Manager,    // Abstract class for manager

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using DRAVEVIO.DTM500.Common;
 
 namespace DRAVEVIO.DTM500.Library
 {
@@ -191,7 +190,7 @@ namespace DRAVEVIO.DTM500.Library
                             intCount = lstItems.Count - 1;
                             while (intCount >= 0)
                             {
-                                lstItems[intCount].iUpdateInterval = lstItems[intCount].iUpdateInterval & 0x7fff;
+                                { ViewEntryData objEntry = lstItems[intCount]; objEntry.iUpdateInterval = objEntry.iUpdateInterval & 0x7fff; lstItems[intCount] = objEntry; }
                                 if (lstItems[intCount].iUpdateInterval > 0)
                                 {
                                     if (intViewUpdateTime < 1)                  // that menas it's either 0 or -1

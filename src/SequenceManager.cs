@@ -129,7 +129,7 @@ namespace DRAVEVIO.DTM500.Library
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManger.objCulture) + " is not correct");
 
                     genResult = this.objAppletReference.AppletItemManagerInstance.fncRegisterViewAtAppletItem("&&Record_State&&" + strRecordName, false, this.intViewHandle, ref intNumberOfCP,
-                                        AppletHelper.UL_REC_STATE, (short)0);
+                                        AppletHelper.UL_SQM_RECORD_STATE, (short)0);
                     if (genResult != GeneralCodes.OK)
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManger.objCulture) + " is not correct after registering");
 
@@ -359,17 +359,17 @@ namespace DRAVEVIO.DTM500.Library
             GeneralCodes genRetCode = GeneralCodes.OK;
             if ((lStateInfo & ((int)AppletItemState.VS_WRITE_PROTECTED | (int)AppletItemState.VS_NOT_ACCESSIBLE)) == 0)
             {
-                switch (lUserlong & AppletHelper.UL_ITEM_TYPE_MASK)
+                switch (lUserlong & AppletHelper.UL_SQM_SELFNOTIFY)
                 {
                     case AppletHelper.UL_SQM_SEQUENCE_CONTROL:
                         AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State: inside switch case AppletHelper.UL_SQM_SEQUENCE_CONTROL");
                         //Fwd to the above notify function
-                        genRetCode = this.lstSequenceItems[lUserlong & AppletHelper.UL_INDEX_MASK].Notify(this.objAppletReference, lAppletItemHandle, lUserlong);
+                        genRetCode = this.lstSequenceItems[lUserlong & AppletHelper.UL_IDX_MASK].Notify(this.objAppletReference, lAppletItemHandle, lUserlong);
                         if (genRetCode != GeneralCodes.OK)
                             AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.AlarmMinor, "return value is not correct for Handle " + lAppletItemHandle.ToString(this.objAppItemManger.objCulture) + " UL_SQM_SEQUENCE_CONTROL");
                         this.intActiveSequenceIdx = this.SearchActiveSequenceHandle(false);
                         break;
-                    case AppletHelper.UL_REC_STATE:
+                    case AppletHelper.UL_SQM_RECORD_STATE:
                         AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State: send reorcd state to sequence");
                         if (this.intActiveSequenceIdx > 0)
                         {
