@@ -21,7 +21,7 @@ namespace DRAVEVIO.DTM500.Example
 
             Applet objApplet = new Applet(new Exposed());
             IApplet objIApplet = objApplet;
-            objApplet.eventProgress += (sender, e) => Console.WriteLine("  progress " + e.Progress + " " + e.Percent + "%");
+            objApplet.eventProgress += (sender, e) => { if (e.Progress != AppletProgress.AP_NoProgress) Console.WriteLine("  progress " + e.Progress + " " + e.Percent + "%"); };
             objIApplet.ClsTkDispatcherAccess = new FrameCallback();
             Print("SetDBInstance", objIApplet.SetDBInstance(new InstanceDataStore(Path.Combine(AppContext.BaseDirectory, "InstanceData.txt"))));
             Print("InitializeApplet " + Path.GetFileName(strSVDFile), objIApplet.InitializeApplet(strSVDFile, "Example.dtm", 1033, string.Empty));
@@ -37,7 +37,7 @@ namespace DRAVEVIO.DTM500.Example
                 Print("MenuSetSlaveAddr", objIApplet.MenuSetSlaveAddr());
                 string strAddress = string.Empty;
                 objItems.fncGetStringValue(Handle(objItems, "&&private_PM&&Address"), ref strAddress);
-                Console.WriteLine("  bus address " + strAddress);
+                Console.WriteLine("  bus address " + strAddress.TrimEnd((char)0));
 
                 //a view of the device's PV_UNIT, read every second without a sequence
                 UnitView objView = new UnitView();
@@ -58,7 +58,7 @@ namespace DRAVEVIO.DTM500.Example
                 Print("SaveToDatabase", objIApplet.SaveToDatabase(string.Empty));
                 Print("LoadFromDatabase", objIApplet.LoadFromDatabase());
                 Print("CompareDeviceAndInstanceDatasetStatus", objIApplet.CompareDeviceAndInstanceDatasetStatus());
-                Print("change DESCRIPTOR", objItems.fncPutStringValue(Handle(objItems, "DESCRIPTOR"), "Not yet in device"));
+                Print("change DESCRIPTOR", objItems.fncPutStringValue(Handle(objItems, "DESCRIPTOR"), "Changed offline"));
                 Print("SaveToDatabase", objIApplet.SaveToDatabase(string.Empty));
                 Print("CompareDeviceAndInstanceDatasetStatus", objIApplet.CompareDeviceAndInstanceDatasetStatus());
 

@@ -361,12 +361,12 @@ namespace DRAVEVIO.DTM500.Library
                                         uintArrValues = new uint[7];
                                         uintArrValues[LONG_STEP_VAL_IDX] = (uint)intRetIncr;
                                         uintMin = 0;
-                                        DTGHelper.ConvertBcdToUInt((uint)Math.Pow(10, intDataLength / 4) - 1, out uintMax);
+                                        DTGHelper.ConvertUIntToBcd((uint)Math.Pow(10, intDataLength / 4) - 1, out uintMax);
                                         break;
                                     default:
                                         uintArrValues = new uint[6];
                                         uintMin = 0;
-                                        DTGHelper.ConvertBcdToUInt((uint)Math.Pow(10, intDataLength / 4) - 1, out uintMax);
+                                        DTGHelper.ConvertUIntToBcd((uint)Math.Pow(10, intDataLength / 4) - 1, out uintMax);
                                         break;
                                 }
                                 uintArrValues[LO_LIMIT_IDX] = uintMin;

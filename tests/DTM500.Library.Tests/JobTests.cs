@@ -154,12 +154,12 @@ namespace DTM500.Library.Tests
 
             for (int intWait = 0; intWait < 50 && objView.Userlongs.Count == 0; intWait++)
                 Thread.Sleep(100);
-            s.Applet.Destroy();
             int intUnit = 0;
             s.Applet.AppletItemManagerInstance.GetUInt(intHandle, ref intUnit, true);
             Assert.Equal(new[] { 3 }, objView.Userlongs);
             Assert.Equal(33, intUnit);
             Assert.Equal(32, s.UInt("PV_UNIT"));
+            s.Applet.Destroy();
         }
 
         [Fact]
