@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using DRAVEVIO.DTM500.Library;
+using Xunit;
+
+namespace DTM500.Library.Tests
+{
+    public class SequenceTests
+    {
+        private static SequenceC Sequence(Session s, string sName)
+        {
+            int intIdx;
+            s.objApplet.SequenceManagerInstance.FindItem(sName, out intIdx);
+            return (SequenceC)s.objApplet.SequenceManagerInstance[intIdx];
+        }
+
+        [Fact]
+        public void ADeviceErrorEndsTheSequenceWithTheFailureRecorded()
+        {
+            string strDevice = Path.GetTempFileName();
+            string[] strArrLines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "DeviceData.txt"));
+            File.WriteAllLines(strDevice, Array.FindAll(strArrLines, l => !l.StartsWith("read 130")));
+            Session s = new Session(strDevice);
+
+            Assert.Equal(GeneralCodes.FAILED, s.Applet.LoadFromDevice());
+            SequenceC objUpload = Sequence(s, "upload");
+            Assert.Equal("READ_SETTINGS", objUpload.strFailedRecord);
+            Assert.Equal((int)SequenceHw.StateMachine.SEQUENCE_STATE_READY, objUpload.GetSequenceState());
+            Assert.Equal(0, s.UInt("&&Record_State&&READ_SETTINGS"));
+            Assert.Equal(33, s.UInt("PV_UNIT"));
+            bool blnStarted = true;
+            s.Applet.AppletItemManagerInstance.fncGetBooleanValue(s.Handle("&&private&&UploadDownloadStarted"), ref blnStarted);
+            Assert.False(blnStarted);
+
+            Assert.Equal(GeneralCodes.FAILED, s.Applet.LoadFromDevice());
+            Assert.Equal(6, s.Server.Reads);
+        }
+
+        [Fact]
+        public void ARequestTheServerRefusesEndsTheSequenceWithItsCode()
+        {
+            Session s = new Session(bConnect: false);
+            Assert.Equal(GeneralCodes.E_FAIL, s.Applet.LoadFromDevice());
+            Assert.Equal(1, s.Server.Reads);
+            Assert.Equal("READ_PV", Sequence(s, "upload").strFailedRecord);
+        }
+
+        [Fact]
+        public void TheControlItemStartsASequence()
+        {
+            Session s = new Session();
+            Assert.Equal(GeneralCodes.OK, s.Items.PutUInt(s.Handle("&&Sequence_Control&&measure"), 1, false, false, false));
+            Assert.Equal(1, s.Server.Reads);
+            Assert.Equal(0, s.UInt("&&Sequence_Control&&measure"));
+            Assert.Equal(33, s.UInt("PV_UNIT"));
+        }
+    }
+}
