@@ -147,10 +147,8 @@ namespace DTM500.Library.Tests
         public void Job7_AViewWithAnIntervalGetsTheDevicesValueWithoutASequence()
         {
             Session s = new Session();
-            TestView objView = new TestView();
-            s.Applet.AppletItemManagerInstance.fncRegisterView(objView);
             int intHandle = 0;
-            s.Applet.AppletItemManagerInstance.fncRegisterViewAtAppletItem("PV_UNIT", true, objView.Handle, ref intHandle, 3, 1);
+            TestView objView = s.WatchCyclic("PV_UNIT", 3, ref intHandle);
 
             for (int intWait = 0; intWait < 50 && objView.Userlongs.Count == 0; intWait++)
                 Thread.Sleep(100);
@@ -237,10 +235,8 @@ namespace DTM500.Library.Tests
             foreach (bool blnDispose in new[] { false, true })
             {
                 Session s = new Session();
-                TestView objView = new TestView();
-                s.Applet.AppletItemManagerInstance.fncRegisterView(objView);
                 int intHandle = 0;
-                s.Applet.AppletItemManagerInstance.fncRegisterViewAtAppletItem("PV_UNIT", true, objView.Handle, ref intHandle, 0, 1);
+                s.WatchCyclic("PV_UNIT", 0, ref intHandle);
                 for (int intWait = 0; intWait < 50 && s.Server.Reads == 0; intWait++)
                     Thread.Sleep(100);
                 Assert.True(s.Server.Reads > 0);

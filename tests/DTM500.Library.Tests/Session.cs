@@ -57,6 +57,15 @@ namespace DTM500.Library.Tests
             return strValue.TrimEnd('\0');
         }
 
+        // a view of the device's value of the item (its shadow), read by the cyclic poll every second
+        internal TestView WatchCyclic(string sName, int iUserlong, ref int iHandle)
+        {
+            TestView objView = new TestView();
+            Applet.AppletItemManagerInstance.fncRegisterView(objView);
+            Applet.AppletItemManagerInstance.fncRegisterViewAtAppletItem(sName, true, objView.Handle, ref iHandle, iUserlong, 1);
+            return objView;
+        }
+
         internal int Int(string sName)
         {
             int intValue = -1;
