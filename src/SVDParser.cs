@@ -433,7 +433,6 @@ namespace DRAVEVIO.DTM500.Library
             RecordTypeId enmRecordType;
             int[] intArrUnused;
             List<RecordStructureField> lstRequest;
-            iNumberOfCP = 0;
             iArr3 = new int[0];
             return GetRecordData(iHandle, out enmRecordType, out sRecordName, out iNumberOfCP, out intArrUnused, out iArr1, out intArrUnused, out intArrUnused,
                                  out iArr2, out intArrUnused, out lstRequest, out lstRequest, out lstStructureField);
