@@ -90,7 +90,7 @@ namespace DRAVEVIO.DTM500.Stubs
             bConnected = sArrKeyParamValues != null && sArrKeyParamValues.Length == strArrIdentity.Length;
             for (int intIndex = 0; bConnected && intIndex < strArrIdentity.Length; intIndex++)
                 bConnected = string.Equals(sArrKeyParamValues[intIndex], strArrIdentity[intIndex], StringComparison.Ordinal);
-            string strAddress = string.IsNullOrEmpty(sAddress) ? intAddress.ToString(CultureInfo.InvariantCulture) : sAddress;
+            string strAddress = string.IsNullOrEmpty(sAddress?.Trim('\0')) ? intAddress.ToString(CultureInfo.InvariantCulture) : sAddress;
             int[] intArrResp = new int[0];
             objResponse.ConnectResponse(strAddress, strArrIdentity, ref intArrResp, bConnected ? (int)GeneralCodes.S_OK : CONST_IDENTITY_MISMATCH);
             return GeneralCodes.S_OK;

@@ -65,6 +65,7 @@ namespace DTM500.Library.Tests
             Assert.Equal(GeneralCodes.S_OK, s.Applet.Connect());
             Assert.Equal(Session.CONNECTED, s.UInt("&&private&&Connect"));
             Assert.Equal("4711", s.Text("&&private_PM&&DeviceId"));
+            Assert.Equal("0", s.Text("&&private_PM&&Address"));
             Assert.Equal(GeneralCodes.S_OK, s.Applet.MenuSetSlaveAddr());
             Assert.Equal("1", s.Text("&&private_PM&&Address"));
             Assert.Equal(GeneralCodes.S_OK, s.Applet.Disconnect());
