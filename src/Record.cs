@@ -878,7 +878,7 @@ namespace DRAVEVIO.DTM500.Library
                                                                                         objFields . iBitOffsetFromDataStart );
                                     if ( enmRetVal  == GeneralCodes . OK )
                                         enmRetVal   = objAppletItemManager . PutIntEx ( objFields . iApItmOrConst,
-                                                                                        (Int32)lngValue,
+                                                                                        (Int32)( ( lngValue << ( 64 - objFields . iBitLen ) ) >> ( 64 - objFields . iBitLen ) ),
                                                                                         true,
                                                                                         true,
                                                                                         false );           // false for PutData()

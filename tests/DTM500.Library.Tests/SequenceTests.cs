@@ -37,6 +37,18 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
+        public void ANegativeIntegerReadFromTheDeviceKeepsItsSign()
+        {
+            string strDevice = Path.GetTempFileName();
+            string[] strArrLines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "DeviceData.txt"));
+            File.WriteAllLines(strDevice, Array.ConvertAll(strArrLines, l => l.StartsWith("read 130") ? "read 130 FF B5 00" : l));
+            Session s = new Session(strDevice);
+
+            Assert.Equal(GeneralCodes.OK, s.Applet.LoadFromDevice());
+            Assert.Equal(-75, s.Int("DAMPING"));
+        }
+
+        [Fact]
         public void ARequestTheServerRefusesEndsTheSequenceWithItsCode()
         {
             Session s = new Session(bConnect: false);
