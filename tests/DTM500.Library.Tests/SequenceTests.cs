@@ -14,13 +14,18 @@ namespace DTM500.Library.Tests
             return (SequenceC)s.objApplet.SequenceManagerInstance[intIdx];
         }
 
+        // a connected session whose device data are those of stubs/DeviceData.txt, edited
+        private static Session SessionWithDevice(Func<string[], string[]> fncEdit)
+        {
+            string strDevice = Path.GetTempFileName();
+            File.WriteAllLines(strDevice, fncEdit(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "DeviceData.txt"))));
+            return new Session(strDevice);
+        }
+
         [Fact]
         public void ADeviceErrorEndsTheSequenceWithTheFailureRecorded()
         {
-            string strDevice = Path.GetTempFileName();
-            string[] strArrLines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "DeviceData.txt"));
-            File.WriteAllLines(strDevice, Array.FindAll(strArrLines, l => !l.StartsWith("read 130")));
-            Session s = new Session(strDevice);
+            Session s = SessionWithDevice(strArrLines => Array.FindAll(strArrLines, l => !l.StartsWith("read 130")));
 
             Assert.Equal(GeneralCodes.FAILED, s.Applet.LoadFromDevice());
             SequenceC objUpload = Sequence(s, "upload");
@@ -39,10 +44,7 @@ namespace DTM500.Library.Tests
         [Fact]
         public void ANegativeIntegerReadFromTheDeviceKeepsItsSign()
         {
-            string strDevice = Path.GetTempFileName();
-            string[] strArrLines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "DeviceData.txt"));
-            File.WriteAllLines(strDevice, Array.ConvertAll(strArrLines, l => l.StartsWith("read 130") ? "read 130 FF B5 00" : l));
-            Session s = new Session(strDevice);
+            Session s = SessionWithDevice(strArrLines => Array.ConvertAll(strArrLines, l => l.StartsWith("read 130") ? "read 130 FF B5 00" : l));
 
             Assert.Equal(GeneralCodes.OK, s.Applet.LoadFromDevice());
             Assert.Equal(-75, s.Int("DAMPING"));
