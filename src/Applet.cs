@@ -146,7 +146,7 @@ namespace DRAVEVIO.DTM500.Library
         private Boolean blnInitialized = false;
 
         //Single instance
-        private Applet objAppletInstance;
+        private static Applet objAppletInstance;
 
         private string strComponentName = "DTGSVApplet - Applet";
 
@@ -388,6 +388,12 @@ namespace DRAVEVIO.DTM500.Library
             if (gcRetValue == GeneralCodes.NO_ERROR)
                 gcRetValue = objManag.SecondInit();
 
+            if (gcRetValue != GeneralCodes.NO_ERROR)
+            {
+                AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.Warning,
+                                                  "Initialzation is not possible!");
+                return gcRetValue;
+            }
 
             //
             // Set FileName and SVD Path, if PM items exist.
@@ -438,7 +444,7 @@ namespace DRAVEVIO.DTM500.Library
             if (objFDTParser == null)
                 objFDTParser = new FDTParser();
 
-            blnInitialized = true;
+            blnInitialized = gcRetValue == GeneralCodes.NO_ERROR;
 
             return gcRetValue;
         }
@@ -709,8 +715,8 @@ namespace DRAVEVIO.DTM500.Library
         {
             if (!blnDisposed)
             {
-                objRecordManag.Dispose();
-                ((AppletItemManager)objAppItemManagerInst).Dispose();
+                if (objRecordManag != null) objRecordManag.Dispose();
+                if (objAppItemManagerInst != null) ((AppletItemManager)objAppItemManagerInst).Dispose();
                 blnDisposed = true;
             }
         }

@@ -156,6 +156,7 @@ namespace DRAVEVIO.DTM500.Library
                 }
                 catch (System.Exception)
                 {
+                    enmRetVal = GeneralCodes.FAILED;
                 }
 
                 objTempObject = new HelpInfoForAppletItem();
@@ -295,6 +296,7 @@ namespace DRAVEVIO.DTM500.Library
                                 }
                                 catch (System.Exception)
                                 {
+                                    enmRetVal = GeneralCodes.FAILED;
                                 }
 
                                 break;
@@ -307,6 +309,7 @@ namespace DRAVEVIO.DTM500.Library
                                 }
                                 catch (System.Exception)
                                 {
+                                    enmRetVal = GeneralCodes.FAILED;
                                 }
 
                                 break;
@@ -472,7 +475,7 @@ namespace DRAVEVIO.DTM500.Library
                     {
                         shortArrValues = new short[intCount + 1];
                     }
-                    shortMin = shortMax = (short)intArrLimitLong.GetUpperBound(0);
+                    shortMin = shortMax = (short)intArrLimitLong[0];
                     short shortVal = 0;
                     intSetValCount--;
                     while (intSetValCount >= 0)
@@ -604,7 +607,7 @@ namespace DRAVEVIO.DTM500.Library
                         intMaxLong = Int32.MaxValue;
                     }
                     else
-                        intMaxLong = System.Convert.ToInt32(Math.Pow(2, intDataLength)) - 1;
+                        intMaxLong = System.Convert.ToInt32(Math.Pow(2, intDataLength) - 1);
                     break;
             }
 
@@ -808,7 +811,7 @@ namespace DRAVEVIO.DTM500.Library
             }
             set
             {
-                if (intProtectCounter < 0)
+                if (0 < value)
                     intProtectCounter = value;
                 else
                     intProtectCounter = 0;
@@ -1967,7 +1970,7 @@ namespace DRAVEVIO.DTM500.Library
                             if (bDataBase)
                             {
                                 sValue = sValue.Trim();
-                                sValue = Convert.ToDateTime(sValue, objAppletItemManager.objCulture).ToString("yyyy' 'MMM' 'dd");
+                                sValue = Convert.ToDateTime(sValue, objAppletItemManager.objCulture).ToString("yyyy' 'MMM' 'dd", System.Globalization.CultureInfo.InvariantCulture);
                                 string[] asTemp = sValue.Split(' ');
                                 if (asTemp.Length != 3)
                                     return GeneralCodes.INVALID_CONVERSION;
@@ -2033,8 +2036,10 @@ namespace DRAVEVIO.DTM500.Library
                             if (bDataBase)
                                 enmRetVal = DTGHelper.ConvertAsciiToOctetsIntern(sValue, ref sAr);
                             else
+                            {
                                 sAr = Encoding.ASCII.GetBytes(sValue);
-                            enmRetVal = GeneralCodes.OK;
+                                enmRetVal = GeneralCodes.OK;
+                            }
                         }
                         else
                         {

@@ -136,7 +136,7 @@ namespace DRAVEVIO.DTM500.Library
             AppletItem objItem = GetAppletItem(iHandle);
             if (objItem == null)
                 return GeneralCodes.INVALID_ARGUMENT_VALUE;
-            objItem.State = ((objItem.State | bytSetState) & ~bytResetState) & ~AppletHelper.APPLETITEM_STATE_VALUE_PROTECTED;
+            objItem.State = (objItem.State | bytSetState) & ~bytResetState;
             if (bSetState)
                 NotifyViews(iHandle, objItem, false);
             return GeneralCodes.OK;

@@ -109,6 +109,15 @@ namespace DRAVEVIO.DTM500.Library
             return objElement.HasAttribute(sAttribute) ? double.Parse(objElement.GetAttribute(sAttribute), CultureInfo.InvariantCulture) : dDefault;
         }
 
+        //"min" and "max"; without them the lowest and highest value of the type's length
+        private static void GetRange(XmlElement objElement, out double dMin, out double dMax)
+        {
+            int intBits = Math.Min((int)GetNumber(objElement, "length", 32), 32);
+            bool blnSigned = objElement.GetAttribute("type") == "Integer";
+            dMin = GetNumber(objElement, "min", blnSigned ? -Math.Pow(2, intBits - 1) : 0);
+            dMax = GetNumber(objElement, "max", Math.Pow(2, blnSigned ? intBits - 1 : intBits) - 1);
+        }
+
         //numbers separated by blanks
         private static int[] GetNumbers(string sNumbers)
         {
@@ -230,8 +239,7 @@ namespace DRAVEVIO.DTM500.Library
                 if (strAccess.Contains(AppletHelper.WRITECHARSTRING))
                     intFlags |= 2;
                 enmFlags = (Flags)intFlags;
-                dMin = GetNumber(objElement, "min", 0);
-                dMax = GetNumber(objElement, "max", 0);
+                GetRange(objElement, out dMin, out dMax);
                 sFormat = GetText(objElement, "display", string.Empty);
                 sEnumValRef = GetText(objElement, "enumeration", string.Empty);
                 if (sEnumValRef.Length > 0)
@@ -268,10 +276,7 @@ namespace DRAVEVIO.DTM500.Library
             try
             {
                 XmlElement objElement = GetEntry(iHandle, "OBJECT");
-                int intLength = (int)GetNumber(objElement, "length", 32);
-                double dblLowest = objElement.GetAttribute("type") == "Integer" ? -Math.Pow(2, Math.Min(intLength, 32) - 1) : 0;
-                dMin = GetNumber(objElement, "min", dblLowest);
-                dMax = GetNumber(objElement, "max", 0);
+                GetRange(objElement, out dMin, out dMax);
                 dIncr = GetNumber(objElement, "step", 0);
                 iMin = (int)Math.Max(dMin, int.MinValue);
                 iMax = (int)Math.Min(dMax, int.MaxValue);
@@ -282,12 +287,14 @@ namespace DRAVEVIO.DTM500.Library
                 if (objElement.HasAttribute("values"))
                 {
                     enmLimit = Limit.ARRAY_LIMIT;
-                    iArrGxLimit = GetNumbers(objElement.GetAttribute("values"));
-                    dArrGxLimit = new double[iArrGxLimit.Length];
-                    uiArrGxLimit = new uint[iArrGxLimit.Length];
-                    for (int intI = 0; intI < iArrGxLimit.Length; intI++)
+                    string[] strArrValues = objElement.GetAttribute("values").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    iArrGxLimit = new int[strArrValues.Length];
+                    dArrGxLimit = new double[strArrValues.Length];
+                    uiArrGxLimit = new uint[strArrValues.Length];
+                    for (int intI = 0; intI < strArrValues.Length; intI++)
                     {
-                        dArrGxLimit[intI] = iArrGxLimit[intI];
+                        dArrGxLimit[intI] = double.Parse(strArrValues[intI], CultureInfo.InvariantCulture);
+                        iArrGxLimit[intI] = (int)dArrGxLimit[intI];
                         uiArrGxLimit[intI] = (uint)iArrGxLimit[intI];
                     }
                 }

@@ -119,7 +119,8 @@ namespace DRAVEVIO.DTM500.Library
 
 
                 genResult = clsDDManager.NumberOfEntries("RECORD", out intRecordsCount);
-                genResult = clsDDManager.GetFirstEntryHandle("RECORD", out intFoundHandle);
+                if (intRecordsCount > 0)
+                    genResult = clsDDManager.GetFirstEntryHandle("RECORD", out intFoundHandle);
                 while (intRecordsCount-- > 0)
                 {
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using DRAVEVIO.DTM500.Library;
+using DRAVEVIO.DTM500.Stubs;
 using Xunit;
 
 namespace DTM500.Library.Tests
@@ -28,6 +30,7 @@ namespace DTM500.Library.Tests
             Assert.Equal(GeneralCodes.NO_ERROR, s.Applet.InitializeApplet("no matter", "", 1033, ""));
 
             Assert.NotEqual(GeneralCodes.OK, new Session(bConnect: false, sSVDFile: "missing.svd").InitResult);
+            Assert.NotEqual(GeneralCodes.OK, new Session(bConnect: false, sSVDFile: Session.WriteSvd("<OBJECT name=\"X\" type=\"NoSuchType\"/>")).InitResult);
         }
 
         [Fact]
@@ -51,6 +54,12 @@ namespace DTM500.Library.Tests
             Assert.Equal(GeneralCodes.OK, s.Applet.AppletItemManagerInstance.fncPutStringValue(s.Handle("DESCRIPTOR"), "Boiler outlet"));
             Assert.Equal("Boiler outlet", s.Text("DESCRIPTOR"));
             Assert.Equal(GeneralCodes.INVALID_ARGUMENT_LENGTH, s.Applet.AppletItemManagerInstance.fncPutStringValue(s.Handle("DESCRIPTOR"), "longer than sixteen"));
+
+            int intDescriptor = s.Handle("DESCRIPTOR");
+            ((AppletItem)s.Items[intDescriptor]).Protect = 1;
+            Assert.NotEqual(GeneralCodes.OK, s.Applet.AppletItemManagerInstance.fncPutStringValue(intDescriptor, "protected"));
+            s.Items.SetItemStateIntern(intHandle, AppletHelper.APPLETITEM_STATE_VALUE_PROTECTED, 0, 0, false);
+            Assert.NotEqual(0, ((AppletItem)s.Items[intHandle]).State & AppletHelper.APPLETITEM_STATE_VALUE_PROTECTED);
 
             bool blnFound = true;
             Assert.Equal(GeneralCodes.OK, s.Items.FindItemByName("NO_SUCH_ITEM", out intHandle, ref blnFound));
@@ -184,8 +193,26 @@ namespace DTM500.Library.Tests
             Assert.Equal("saved as", s.Text("DESCRIPTOR"));
             Assert.Equal(string.Empty, s.Text("&&private_PM&&FileName"));
 
+            CultureInfo objCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(GeneralCodes.OK, s.Applet.LoadFromDatabase());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = objCulture;
+            }
+            int[] intArrDate = null;
+            s.Applet.AppletItemManagerInstance.fncGetHartDateValue(s.Handle("DATE"), ref intArrDate);
+            Assert.Equal(new[] { 124, 5, 17 }, intArrDate);
+
             s.Applet.SetDBInstance(null);
             Assert.Equal(GeneralCodes.APP_E_NO_DB_INSTANCE_AVAILABLE, s.Applet.SaveToDatabase(""));
+
+            Session objOctets = new Session(bConnect: false, sSVDFile: Session.WriteSvd("<OBJECT name=\"SERIAL\" type=\"Octets\" length=\"4\" format=\"ASCII_T\" access=\"rw\"/>"));
+            objOctets.Applet.FbInstanceDataInstance.WriteData("SERIAL", "AB\\zz");
+            Assert.Equal(GeneralCodes.INVALID_CONVERSION, objOctets.Applet.LoadFromDatabase());
         }
 
         [Fact]
@@ -233,6 +260,7 @@ namespace DTM500.Library.Tests
         [Fact]
         public void Job11_DestroyAndDisposeLeaveNoTimerRunning()
         {
+            new Applet(new Exposed()).Dispose();
             foreach (bool blnDispose in new[] { false, true })
             {
                 Session s = new Session();

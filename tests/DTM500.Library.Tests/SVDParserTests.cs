@@ -103,6 +103,7 @@ namespace DTM500.Library.Tests
             Flags enmFlags;
             string[] strArrEnumTexts;
             objParser.GetObjectDataRest(intHandle, out enmFlags, out dMin, out dMax, out strFormat, out strArrEnumTexts, out strEnumRef);
+            Assert.Equal(255, dMax);
             Assert.Equal(FormatId.ENUMERATION, enmFormat);
             Assert.Equal(3, (int)enmFlags);
             Assert.Equal(new[] { "degC", "degF", "K" }, strArrEnumTexts);
@@ -125,12 +126,11 @@ namespace DTM500.Library.Tests
         [Fact]
         public void TheLimitsOfTheDescriptionAreKept()
         {
-            string strSVD = Path.Combine(Path.GetTempPath(), "Limits" + Guid.NewGuid().ToString("N") + ".svd");
-            File.WriteAllText(strSVD, "<SVD><GENERAL name=\"StartAlwaysView\" value=\"V\"/>"
-                                    + "<OBJECT name=\"MODE\" type=\"Unsigned\" length=\"8\" access=\"rw\" values=\"1 2 5\" default=\"1\"/>"
+            string strSVD = Session.WriteSvd("<OBJECT name=\"MODE\" type=\"Unsigned\" length=\"8\" access=\"rw\" values=\"1 2 5\" default=\"1\"/>"
                                     + "<OBJECT name=\"CODE\" type=\"Bcd\" length=\"16\" access=\"rw\" default=\"12\"/>"
-                                    + "<OBJECT name=\"GAIN\" type=\"Double\" access=\"rw\" default=\"0.5\"/></SVD>");
+                                    + "<OBJECT name=\"GAIN\" type=\"Double\" access=\"rw\" default=\"0.5\"/>");
             Session s = new Session(bConnect: false, sSVDFile: strSVD);
+            Assert.Equal(GeneralCodes.OK, s.InitResult);
             Assert.Equal(GeneralCodes.LIMIT_ERROR, s.Items.PutUIntEx(s.Handle("MODE"), 3, false, false, false));
             Assert.Equal(GeneralCodes.OK, s.Items.PutUIntEx(s.Handle("MODE"), 5, false, false, false));
             uint uintCode = 0;

@@ -31,6 +31,14 @@ namespace DTM500.Library.Tests
                 Applet.Connect();
         }
 
+        // a description with the start view and the given entries, in a file of its own
+        internal static string WriteSvd(string sEntries)
+        {
+            string strSVD = Path.Combine(Path.GetTempPath(), "Test" + Guid.NewGuid().ToString("N") + ".svd");
+            File.WriteAllText(strSVD, "<SVD><GENERAL name=\"StartAlwaysView\" value=\"V\"/>" + sEntries + "</SVD>");
+            return strSVD;
+        }
+
         internal AppletItemManager Items
         {
             get { return (AppletItemManager)Applet.AppletItemManagerInstance; }
