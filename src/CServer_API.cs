@@ -148,11 +148,8 @@ namespace DRAVEVIO.DTM500.Library
 
       set
       {
-        lstRecords.Insert(iIndex, (Record)value);
-        if (objDictHandleNameCol.ContainsKey(value.ItemName))
-          objDictHandleNameCol[value.ItemName] = iIndex;
-        else
-          objDictHandleNameCol.Add(value.ItemName, iIndex);
+        lstRecords[iIndex] = (Record)value;
+        objDictHandleNameCol[value.ItemName.ToUpper(new CultureInfo(intCountryCode))] = iIndex;
       }
     }
 
@@ -222,7 +219,7 @@ namespace DRAVEVIO.DTM500.Library
         }
         catch (System.NullReferenceException)
         {
-
+          eRet = GeneralCodes.E_FAIL;
         }
       if (eRet != GeneralCodes.S_OK)
       {
@@ -350,7 +347,7 @@ namespace DRAVEVIO.DTM500.Library
   internal GeneralCodes SetCServer(ICServerRequest objCServer)
   {
     GeneralCodes eRet = GeneralCodes.E_FAIL;
-    if (objICServerRequest != this)
+    if (objICServerRequest != objCServer)
     {
       SetConnectState(RecordState.NotConnected);
       if (objICServerRequest != null)
@@ -460,6 +457,7 @@ namespace DRAVEVIO.DTM500.Library
 
   internal void SetCyclicRequestForAppletItem(string sAppletItemName)
   {
+    lock (lstTimedRequests)
     try
     {
       RequestType strtRequest = new RequestType();
@@ -613,6 +611,7 @@ namespace DRAVEVIO.DTM500.Library
   {
     set
     {
+      lock (lstTimedRequests)
       if (value == false)
       {
         if (objTimer != null)
@@ -656,7 +655,8 @@ namespace DRAVEVIO.DTM500.Library
             if (iOpState != 0)
               iCntRunning++;
           }
-          eRet = objAppletRef.AppletItemManagerInstance.fncGetBooleanValue(intConnectStateApplItmHandle, ref bCyclicEnabled);
+          bool bConnected = false;
+          eRet = objAppletRef.AppletItemManagerInstance.fncGetBooleanValue(intConnectStateApplItmHandle, ref bConnected);
           TimerOp = bCyclicEnabled;
         }
         else
@@ -791,7 +791,7 @@ namespace DRAVEVIO.DTM500.Library
   }
   private bool IgnoreHeartbeatWhileOtherCyclicInProgress(bool isCyclciWithHeartBeat, int indexOfTag)
   {
-    if (isCyclciWithHeartBeat && (lstTimedRequests[(int)indexOfTag].iRecordControlHandle == _tagRequestType.iRecordControlHandle))
+    if (isCyclciWithHeartBeat && _tagRequestType != null && (lstTimedRequests[(int)indexOfTag].iRecordControlHandle == _tagRequestType.iRecordControlHandle))
       return true;
     else
       return false;
@@ -880,9 +880,9 @@ namespace DRAVEVIO.DTM500.Library
               Trace.WriteLine("Exception from QserverBase" + exNullRefExp.Message + "\n" + exNullRefExp.StackTrace);
             }
           }
-          catch (System.NullReferenceException exNullRefExp)
+          catch (System.Exception exException)
           {
-            Trace.WriteLine("Exception from QserverBase" + exNullRefExp.Message + "\n" + exNullRefExp.StackTrace);
+            Trace.WriteLine("Exception from QserverBase" + exException.Message + "\n" + exException.StackTrace);
           }
 
           AppletHelper.objDTGDebuggerHelper.DTGDebugMessage("Testing Code", Severity.E_INFORMATIONAL, "Sent the Record to CServer ");
@@ -1020,6 +1020,8 @@ namespace DRAVEVIO.DTM500.Library
                   if (eRet != GeneralCodes.S_OK)
                   {
                     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Not able to get the read request telegram for Record: " + ((IItem)lstRecords[iUserlong]).ItemName);
+                    eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, eRet);
+                    return ViewResult.S_OK;
                   }
 
                   // if it is not null
@@ -1081,6 +1083,7 @@ namespace DRAVEVIO.DTM500.Library
                       catch (Exception ex)
                       {
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Error while calling WriteIORequest menthod for Record: " + ((IItem)lstRecords[iUserlong]).ItemName + ex.Message + "\n" + ex.StackTrace);
+                        eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, GeneralCodes.E_FAIL);
                       }
                     }
                   }
@@ -1133,10 +1136,11 @@ namespace DRAVEVIO.DTM500.Library
       }
       RecordFound = false;
     }
-    if (!found)
-      enmRecSeqStatus = RecSeqStatus.BUSNOTAVAILABLE;
     if (recordNames.Count == 0)
+    {
+      enmRecSeqStatus = RecSeqStatus.BUSNOTAVAILABLE;
       recordNames = null;
+    }
   }
   #endregion
 
@@ -1389,6 +1393,7 @@ namespace DRAVEVIO.DTM500.Library
   /// </summary>
   public void Dispose()
   {
+    lock (lstTimedRequests)
     if (objTimer != null)
     {
       objTimer.Dispose();

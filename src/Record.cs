@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Linq;
 using System.Text;
 
 namespace DRAVEVIO.DTM500.Library
@@ -274,14 +275,16 @@ namespace DRAVEVIO.DTM500.Library
                             Flags       enmFlag;
                             string      strValue;
                             double      dblValue;
+                            string[]    strArrFieldReRead;
 
                             enmRetVal = objDDManager . GetObjectDataRest ( objAppletItem . AppletItemHandle,
                                                                          out enmFlag,
                                                                          out dblValue,
                                                                          out dblValue,
                                                                          out strValue,
-                                                                         out sArrReRead,
+                                                                         out strArrFieldReRead,
                                                                          out strValue);
+                            sArrReRead = sArrReRead == null ? strArrFieldReRead : sArrReRead . Concat ( strArrFieldReRead ) . ToArray ( );
                         }
                     }
                 }
@@ -547,6 +550,7 @@ namespace DRAVEVIO.DTM500.Library
             catch ( Exception exception )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item  Exception.....  " + strRecordName + exception . Message + exception . StackTrace);
+                enmRetVal   = SetState ( RecordState . WriteFailure, GeneralCodes . E_FAIL );
             }
             return ( enmRetVal );
         }
@@ -606,7 +610,7 @@ namespace DRAVEVIO.DTM500.Library
                                     for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                     {
                                         if ( iterFields == ( iterFields & lstFields[intCount] . iBitMask ) )
-                                            enmCurrentRecordState   = (RecordState)objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
+                                            enmRetVal   = objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
                                                                                                                  (byte)AppItemStates . SAME_VALUE,
                                                                                                                  0,
                                                                                                                  0, false ); // false for SetState
@@ -642,7 +646,7 @@ namespace DRAVEVIO.DTM500.Library
                                 for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                 {
                                     if ( iterFields == ( iterFields & lstFields[intCount] . iBitMask ) )
-                                        enmCurrentRecordState   = (RecordState)objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
+                                        enmRetVal   = objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
                                                                                                              (byte)AppItemStates . SAME_VALUE,
                                                                                                              0,
                                                                                                              0, false ); // false for SetState
@@ -1007,18 +1011,20 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                     bDataToShort    = true;
                                 else
-                                     iArrValue      = new int [3];
-                                enmRetVal           = DTGHelper . BitsCopy ( iArrData,
+                                {
+                                    iArrValue       = new int [3];
+                                    enmRetVal       = DTGHelper . BitsCopy ( iArrData,
                                                                             objFields . iBitLen,
                                                                             ref iArrValue,
                                                                             objFields . iBitOffsetFromDataStart,
                                                                             0 );
-                                Array . Reverse ( iArrValue );
-                                if ( enmRetVal     == GeneralCodes . OK )
-                                    enmRetVal       = objAppletItemManager . PutHartDate ( objFields . iApItmOrConst,
+                                    Array . Reverse ( iArrValue );
+                                    if ( enmRetVal     == GeneralCodes . OK )
+                                        enmRetVal       = objAppletItemManager . PutHartDate ( objFields . iApItmOrConst,
                                                                                            DTGHelper . IntArrToByteArr ( iArrValue ),
                                                                                            true,
                                                                                            true );
+                                }
 
                                 break;
                             case DataTypeId . Boolean :
@@ -1449,6 +1455,7 @@ namespace DRAVEVIO.DTM500.Library
             if (enmRetVal != GeneralCodes.OK)
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_ISSUE_INTERN, "Not able to initialize the data from SVD-XML for Records");
+                return enmRetVal;
             }
 
             if (rectype == RecordTypeId.READ)
@@ -1671,7 +1678,7 @@ namespace DRAVEVIO.DTM500.Library
                 {
                     if ( booleanContract )
                     {
-                        intRequestTelegramStartDataBitIdx = intDataLen * 8;
+                        intRequestTelegramStartDataBitIdx = stdesc.Length * 8;
                         intBitMask = CONST_BIT_HAVE_READ_FIELDSIN | intBitMask;
                     }
                     if ( booleanSVDBitMask )
@@ -1705,7 +1712,7 @@ namespace DRAVEVIO.DTM500.Library
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Length of the Array(writeRequest) is in IItem.InitFromDDM " + intArrWriteReqTelegram . Length );
                 if ( ( intBitMask & CONST_BIT_WRITE_RECORD ) > 0 )
                 {
-                    intRequestTelegramStartDataBitIdx = intDataLen * 8;
+                    intRequestTelegramStartDataBitIdx = opcw.Length * 8;
                     if ( booleanContract )
                         intBitMask = CONST_BIT_HAVE_WRITE_FIELDSIN | intBitMask;
                     if ( booleanSVDBitMask )

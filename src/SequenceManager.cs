@@ -78,11 +78,8 @@ namespace DRAVEVIO.DTM500.Library
             }
             set
             {
-                this.lstSequenceItems.Insert(iIndex, (SequenceC)value);
-                if (this.objDictHandleNameCol.ContainsKey(value.ItemName))
-                    this.objDictHandleNameCol[value.ItemName] = iIndex;
-                else
-                    this.objDictHandleNameCol.Add(value.ItemName, iIndex);
+                this.lstSequenceItems[iIndex] = (SequenceC)value;
+                this.objDictHandleNameCol[value.ItemName.ToUpper(new CultureInfo(intCountryCode))] = iIndex;
 
 
             }

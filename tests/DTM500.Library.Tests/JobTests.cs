@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using DRAVEVIO.DTM500.Library;
@@ -129,6 +130,14 @@ namespace DTM500.Library.Tests
             objOther.Applet.LoadFromDevice();
             Assert.Equal("Boiler outlet", objOther.Text("DESCRIPTOR"));
             Assert.Equal(5, objOther.Int("DAMPING"));
+
+            // a value the write telegram cannot hold: the write is not sent
+            Session objWide = new Session(sSVDFile: Session.WriteSvd("<GENERAL name=\"DeviceId\" value=\"4711\"/><GENERAL name=\"VendorId\" value=\"26\"/>"
+                + "<OBJECT name=\"TOTAL\" type=\"Unsigned\" length=\"40\" access=\"rw\"/>"
+                + "<RECORD name=\"WRITE_TOTAL\" type=\"WRITE\" write=\"131\"><REQUEST><FIELD object=\"TOTAL\" byte=\"0\"/></REQUEST></RECORD>"
+                + "<SEQUENCE name=\"download\" type=\"write\"><RECORD name=\"WRITE_TOTAL\"/></SEQUENCE>"));
+            Assert.NotEqual(GeneralCodes.OK, objWide.Applet.ForceSequence("download"));
+            Assert.Equal(0, objWide.Server.Writes);
         }
 
         [Fact]
@@ -156,18 +165,34 @@ namespace DTM500.Library.Tests
         [Fact]
         public void Job7_AViewWithAnIntervalGetsTheDevicesValueWithoutASequence()
         {
-            Session s = new Session();
-            int intHandle = 0;
-            TestView objView = s.WatchCyclic("PV_UNIT", 3, ref intHandle);
+            // a delay in the settings that is not a number is not taken
+            string strConfig = File.ReadAllText(DTM500Config.CONFIG_FILE_PATH);
+            File.WriteAllText(DTM500Config.CONFIG_FILE_PATH, strConfig.Replace(">0<", ">soon<"));
+            try
+            {
+                Session s = new Session();
+                int intHandle = 0;
+                TestView objView = s.WatchCyclic("PV_UNIT", 3, ref intHandle);
 
-            for (int intWait = 0; intWait < 50 && objView.Userlongs.Count == 0; intWait++)
-                Thread.Sleep(100);
-            int intUnit = 0;
-            s.Applet.AppletItemManagerInstance.GetUInt(intHandle, ref intUnit, true);
-            Assert.Equal(new[] { 3 }, objView.Userlongs);
-            Assert.Equal(33, intUnit);
-            Assert.Equal(32, s.UInt("PV_UNIT"));
-            s.Applet.Destroy();
+                for (int intWait = 0; intWait < 50 && objView.Userlongs.Count == 0; intWait++)
+                    Thread.Sleep(100);
+                int intUnit = 0;
+                s.Applet.AppletItemManagerInstance.GetUInt(intHandle, ref intUnit, true);
+                Assert.Equal(new[] { 3 }, objView.Userlongs);
+                Assert.Equal(33, intUnit);
+                Assert.Equal(32, s.UInt("PV_UNIT"));
+
+                // a second record polled before the heartbeat request exists
+                TestView objDamping = s.WatchCyclic("DAMPING", 4, ref intHandle);
+                for (int intWait = 0; intWait < 50 && objDamping.Userlongs.Count == 0; intWait++)
+                    Thread.Sleep(100);
+                Assert.Contains(4, objDamping.Userlongs);
+                s.Applet.Destroy();
+            }
+            finally
+            {
+                File.WriteAllText(DTM500Config.CONFIG_FILE_PATH, strConfig);
+            }
         }
 
         [Fact]
@@ -247,6 +272,12 @@ namespace DTM500.Library.Tests
             Assert.Equal(new[] { "READ_PV", "READ_TAG", "READ_SETTINGS" }, lstNames);
 
             Assert.Equal(RecSeqStatus.InvalidRecord, objSequence.AddRecordsToSequence("upload", new List<string> { "WRITE_TAG" }, SequenceType.Read));
+
+            SequenceManager objSequences = s.objApplet.SequenceManagerInstance;
+            int intIdx;
+            objSequences[1] = objSequences[1];
+            objSequences.FindItem("measure", out intIdx);
+            Assert.Equal("measure", objSequences[intIdx].ItemName);
             Assert.Equal(RecSeqStatus.StatusOk, objSequence.RemoveRecordsOfSequence("upload", new List<string> { "READ_TAG", "READ_SETTINGS" }));
             Assert.Equal(RecSeqStatus.StatusOk, objSequence.AddRecordsToSequence("upload", new List<string> { "READ_SETTINGS" }, SequenceType.Read));
             objSequence.GetAllRecordsOfSequence("upload", out lstNames);
