@@ -59,7 +59,6 @@ namespace DRAVEVIO.DTM500.Library
     private List<Record> lstRecords;
     private int intCommErrorApplItmHandle;
     private int intConnectStateApplItmHandle;
-    private object objCserverClientHandle;
     private List<RequestType> lstTimedRequests;
     private System.Timers.Timer objTimer;
     private int intViewHandle;
@@ -69,18 +68,15 @@ namespace DRAVEVIO.DTM500.Library
     private Dictionary<int, int> objDictRunningRequests;
     private ICServerRequest objICServerRequest;
 
-    private ICServerResponse objCServerResponse;
 
     private Dictionary<string, int> objDictHandleNameCol;
 
     private Dictionary<string, int> objReadRecordForAppletItem = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
-    private AppletItemManager objAppItemManger;
+    private AppletItemManager objAppItemManager;
     private IExposed objExposed;
 
-    private bool chkCyclicCmdTag = false;
     private RequestType _tagRequestType = null;
-    private string[] arrstrReadLock = new string[] { "1", "2" };
 
     #region Private functions for this class
 
@@ -103,7 +99,7 @@ namespace DRAVEVIO.DTM500.Library
     {
       set
       {
-        objAppItemManger = value;
+        objAppItemManager = value;
       }
     }
 
@@ -182,7 +178,7 @@ namespace DRAVEVIO.DTM500.Library
       try
       {
         IItem csClass = new Record();
-        ((Record)csClass).AppItemManager = objAppItemManger;
+        ((Record)csClass).AppItemManager = objAppItemManager;
         GeneralCodes eRet = csClass.InitFromDDM(iDdmHandle);
         lstRecords.Add((Record)csClass);
         String szKey = csClass.ItemName.ToUpper(new CultureInfo(intCountryCode));
@@ -227,13 +223,13 @@ namespace DRAVEVIO.DTM500.Library
         return GeneralCodes.E_FAIL;
       }
     }
-    eRet = objAppItemManger.FindItemByName("&&private&&Connect", out intConnectStateApplItmHandle, ref bExists);
+    eRet = objAppItemManager.FindItemByName("&&private&&Connect", out intConnectStateApplItmHandle, ref bExists);
     if (eRet != GeneralCodes.S_OK)
     {
       AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Not able to Get the handle for PRIV_APPLETITEM_CONNECT");
       return GeneralCodes.E_FAIL;
     }
-    eRet = objAppItemManger.FindItemByName("&&private&&CommErrorCause", out intCommErrorApplItmHandle, ref bExists);
+    eRet = objAppItemManager.FindItemByName("&&private&&CommErrorCause", out intCommErrorApplItmHandle, ref bExists);
     if (eRet != GeneralCodes.S_OK)
     {
       AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Not able to Get the handle for PRIV_APPLETITEM_COMM_ERR_CAUSE");
@@ -289,7 +285,7 @@ namespace DRAVEVIO.DTM500.Library
         }
         else
         {
-          AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "CyclicEnable- " + enable.ToString(objAppItemManger.objCulture));
+          AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "CyclicEnable- " + enable.ToString(objAppItemManager.objCulture));
         }
 
         TimerOp = enable;
@@ -359,9 +355,8 @@ namespace DRAVEVIO.DTM500.Library
       objICServerRequest = objCServer;
       if (objICServerRequest != null)
       {
-        objCServerResponse = this;
         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_NOTICE, "SetCServer- New instance Adding clients");
-        eRet = objICServerRequest.AddClient(objCServerResponse, ref strArrCSV_KeyParamList);
+        eRet = objICServerRequest.AddClient(this, ref strArrCSV_KeyParamList);
       }
       else
       {
@@ -380,7 +375,7 @@ namespace DRAVEVIO.DTM500.Library
     SetConnectState(RecordState.Disconnecting);
     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "DisConnect- Starting DisConnect ...");
     GeneralCodes eRet = GeneralCodes.E_FAIL;
-    eRet = objAppItemManger.PutString(intCommErrorApplItmHandle, "", false, true);
+    eRet = objAppItemManager.PutString(intCommErrorApplItmHandle, "", false, true);
     // *** Disconnect from the CServerInterface.dll
     if (objICServerRequest != null)
       eRet = objICServerRequest.DisConnectRequest();
@@ -391,13 +386,13 @@ namespace DRAVEVIO.DTM500.Library
       SetConnectState(RecordState.NotConnected);
 
     int hCurSource = 0;
-    ((IAppletItemManager)objAppItemManger).GetItemHandle("&&private&&CurrentSource", out hCurSource);
+    ((IAppletItemManager)objAppItemManager).GetItemHandle("&&private&&CurrentSource", out hCurSource);
     if (hCurSource > 0)
     {
-      int bCurrentState = 0;
-      objAppItemManger.GetUIntIntern(hCurSource, ref bCurrentState, AccessIdx.VALUE_IDX, true);
-      if (bCurrentState != 1)
-        objAppItemManger.PutUInt(hCurSource, 1, false, true, true);
+      int intCurrentState = 0;
+      objAppItemManager.GetUIntIntern(hCurSource, ref intCurrentState, AccessIdx.VALUE_IDX, true);
+      if (intCurrentState != 1)
+        objAppItemManager.PutUInt(hCurSource, 1, false, true, true);
     }
     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "DisConnect- Return value is " + eRet.ToString());
     return eRet;
@@ -407,32 +402,32 @@ namespace DRAVEVIO.DTM500.Library
   {
     bool bExists = false;
     int intCurrentState = 0;
-    GeneralCodes eRet = objAppItemManger.GetUIntIntern(intConnectStateApplItmHandle, ref intCurrentState, AccessIdx.VALUE_IDX, true);
+    GeneralCodes eRet = objAppItemManager.GetUIntIntern(intConnectStateApplItmHandle, ref intCurrentState, AccessIdx.VALUE_IDX, true);
     // *** Remove a possible previous connect error message
-    eRet = objAppItemManger.PutString(intCommErrorApplItmHandle, string.Empty, false, true);
+    eRet = objAppItemManager.PutString(intCommErrorApplItmHandle, string.Empty, false, true);
     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "Connect- Starting Connect ...");
     SetConnectState(RecordState.Connecting);
 
     if (objICServerRequest != null)
     {
-      eRet = objAppItemManger.FindItemByName("&&private_PM&&Address", out intCurrentState, ref bExists);
+      eRet = objAppItemManager.FindItemByName("&&private_PM&&Address", out intCurrentState, ref bExists);
       if (bExists)
       {
         string szAddress = string.Empty;
         eRet = objAppletRef.AppletItemManagerInstance.fncGetStringValue(intCurrentState, ref szAddress);
         if (eRet == GeneralCodes.S_OK)
         {
-          string[] CsvKeyParamValueArrray = new string[strArrCSV_KeyParamList.Length];
+          string[] strArrCsvKeyParamValues = new string[strArrCSV_KeyParamList.Length];
           int iCsvParams = 0;
           for (iCsvParams = 0; iCsvParams < strArrCSV_KeyParamList.Length; iCsvParams++)
           {
             string sVal;
-            eRet = objAppItemManger.DDManagInstance.GetGeneralString(strArrCSV_KeyParamList[iCsvParams], out sVal);
+            eRet = objAppItemManager.DDManagInstance.GetGeneralString(strArrCSV_KeyParamList[iCsvParams], out sVal);
             AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "Connect- Creating Device-Inof object:: " + sVal);
-            CsvKeyParamValueArrray[iCsvParams] = sVal;
+            strArrCsvKeyParamValues[iCsvParams] = sVal;
           }
           AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "Connect- Starting Connect Request ");
-          eRet = objICServerRequest.ConnectRequest(szAddress, CsvKeyParamValueArrray);
+          eRet = objICServerRequest.ConnectRequest(szAddress, strArrCsvKeyParamValues);
         }
       }
     }
@@ -476,8 +471,8 @@ namespace DRAVEVIO.DTM500.Library
           CyclicEnable = false;
           IItem csRecord = lstRecords[iRecIndex];
           strtRequest.iRecordControlHandle = iRecIndex;
-          bool exit = false;
-          objAppItemManger.FindItemByName("&&Record_State&&" + csRecord.ItemName, out strtRequest.iRecordStateHandle, ref exit);
+          bool bExists = false;
+          objAppItemManager.FindItemByName("&&Record_State&&" + csRecord.ItemName, out strtRequest.iRecordStateHandle, ref bExists);
 
           for (int idx = lstTimedRequests.Count - 1; idx >= 0; --idx)
           {
@@ -489,7 +484,7 @@ namespace DRAVEVIO.DTM500.Library
           }
           strtRequest.iCycleTime = lstRecords[iRecIndex].UpdateInterval;
           strtRequest.intPriority = lstRecords[iRecIndex].Priority;
-          strtRequest.fltLastUpdateTime = -86500;
+          strtRequest.dblLastUpdateTime = -86500;
           if (strtRequest.iCycleTime > 0)
           {
             if (lstTimedRequests.Count > 0)
@@ -497,7 +492,7 @@ namespace DRAVEVIO.DTM500.Library
               int iIndex = 0;
               while (iIndex < lstTimedRequests.Count)
               {
-                if (lstTimedRequests[iIndex].fltLastUpdateTime < -MAX_TIMER_VAL)
+                if (lstTimedRequests[iIndex].dblLastUpdateTime < -MAX_TIMER_VAL)
                   iIndex++;
                 else
                 {
@@ -507,7 +502,7 @@ namespace DRAVEVIO.DTM500.Library
               }
               if (iIndex == lstTimedRequests.Count)
               {
-                if (lstTimedRequests[iIndex - 1].fltLastUpdateTime < -MAX_TIMER_VAL)
+                if (lstTimedRequests[iIndex - 1].dblLastUpdateTime < -MAX_TIMER_VAL)
                   lstTimedRequests.Add(strtRequest);
                 else
                   lstTimedRequests.Insert(iIndex, strtRequest);
@@ -596,10 +591,10 @@ namespace DRAVEVIO.DTM500.Library
         IItem csRecord = lstRecords[index];
         _tagRequestType.iRecordControlHandle = index;
         bool fFound = false;
-        objAppItemManger.FindItemByName("&&Record_State&&" + csRecord.ItemName, out _tagRequestType.iRecordStateHandle, ref fFound);
+        objAppItemManager.FindItemByName("&&Record_State&&" + csRecord.ItemName, out _tagRequestType.iRecordStateHandle, ref fFound);
         _tagRequestType.iCycleTime = lstRecords[index].UpdateInterval;
         _tagRequestType.intPriority = lstRecords[index].Priority;
-        _tagRequestType.fltLastUpdateTime = -86500;
+        _tagRequestType.dblLastUpdateTime = -86500;
       }
       ActivateHeartbeat();
     }
@@ -714,20 +709,20 @@ namespace DRAVEVIO.DTM500.Library
   {
     try
     {
-      int bCurrentState = 0;
-      GeneralCodes eRet = objAppletRef.AppletItemManagerInstance.GetUInt(intConnectStateApplItmHandle, ref bCurrentState, false);
-      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "SetConnectState- old value is " + bCurrentState.ToString(objAppItemManger.objCulture));
-      if (((int)enmState != bCurrentState) | bExplicit)
+      int intCurrentState = 0;
+      GeneralCodes eRet = objAppletRef.AppletItemManagerInstance.GetUInt(intConnectStateApplItmHandle, ref intCurrentState, false);
+      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "SetConnectState- old value is " + intCurrentState.ToString(objAppItemManager.objCulture));
+      if (((int)enmState != intCurrentState) | bExplicit)
       {
         for (int iIndex = 0; iIndex < lstRecords.Count; iIndex++)
         {
           lstRecords[iIndex].SetAppletItemsState((int)RecordState.Idle, DEFAULT_PRIORITY, 0);
         }
-        eRet = objAppItemManger.PutUInt(intConnectStateApplItmHandle, (int)enmState, false, true, false);
+        eRet = objAppItemManager.PutUInt(intConnectStateApplItmHandle, (int)enmState, false, true, false);
       }
       bool bstate = (RecordState.Connected == enmState);
       CyclicEnable = bstate;
-      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "SetConnectState- cyclic timer will be now Enabled = " + bstate.ToString(objAppItemManger.objCulture));
+      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "SetConnectState- cyclic timer will be now Enabled = " + bstate.ToString(objAppItemManager.objCulture));
       return eRet;
     }
     catch (NullReferenceException exNullRefExp)
@@ -789,9 +784,9 @@ namespace DRAVEVIO.DTM500.Library
       SortPollList();
     }
   }
-  private bool IgnoreHeartbeatWhileOtherCyclicInProgress(bool isCyclciWithHeartBeat, int indexOfTag)
+  private bool IgnoreHeartbeatWhileOtherCyclicInProgress(bool isCyclicWithHeartBeat, int indexOfTag)
   {
-    if (isCyclciWithHeartBeat && _tagRequestType != null && (lstTimedRequests[(int)indexOfTag].iRecordControlHandle == _tagRequestType.iRecordControlHandle))
+    if (isCyclicWithHeartBeat && _tagRequestType != null && (lstTimedRequests[indexOfTag].iRecordControlHandle == _tagRequestType.iRecordControlHandle))
       return true;
     else
       return false;
@@ -809,7 +804,7 @@ namespace DRAVEVIO.DTM500.Library
         double dblTimeUntilTimeout = 0;
         RequestType strtRequest;
         bool found = false;
-        double dblCurrentTime = (double)DateTime.Now.TimeOfDay.TotalSeconds;
+        double dblCurrentTime = DateTime.Now.TimeOfDay.TotalSeconds;
         if (dblCurrentTime < dblOldTime)
         {
           if (dblOldTime > MAX_TIMER_VAL)
@@ -829,13 +824,13 @@ namespace DRAVEVIO.DTM500.Library
           }
           for (index = lstTimedRequests.Count; index >= 1; index--)
           {
-            strtRequest = (RequestType)lstTimedRequests[index - 1];
-            strtRequest.fltLastUpdateTime = strtRequest.fltLastUpdateTime - MAX_TIMER_VAL;
+            strtRequest = lstTimedRequests[index - 1];
+            strtRequest.dblLastUpdateTime = strtRequest.dblLastUpdateTime - MAX_TIMER_VAL;
             lstTimedRequests[index - 1] = strtRequest;
           }
         }
 
-        if (lstTimedRequests[0].fltLastUpdateTime + lstTimedRequests[0].iCycleTime < dblCurrentTime)
+        if (lstTimedRequests[0].dblLastUpdateTime + lstTimedRequests[0].iCycleTime < dblCurrentTime)
         {
           dblTimeUntilTimeout = dblCurrentTime + lstTimedRequests[0].iCycleTime;
           found = true;
@@ -846,14 +841,14 @@ namespace DRAVEVIO.DTM500.Library
               index--;
               continue;
             }
-            if (lstTimedRequests[index - 1].fltLastUpdateTime + lstTimedRequests[index - 1].iCycleTime > dblTimeUntilTimeout)
+            if (lstTimedRequests[index - 1].dblLastUpdateTime + lstTimedRequests[index - 1].iCycleTime > dblTimeUntilTimeout)
               index--;
             else
               found = false;
           }
 
-          strtRequest = (RequestType)lstTimedRequests[0];
-          strtRequest.fltLastUpdateTime = dblCurrentTime;
+          strtRequest = lstTimedRequests[0];
+          strtRequest.dblLastUpdateTime = dblCurrentTime;
 
           lstTimedRequests.Insert(index, strtRequest);
           lstTimedRequests.RemoveAt(0);
@@ -1001,7 +996,7 @@ namespace DRAVEVIO.DTM500.Library
                     }
                     catch (COMException ex)
                     {
-                      AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.E_WARNINGS, "Queue State:Error while calling ReadIOrequest menthod for Record: " + ((IItem)lstRecords[iUserlong]).ItemName + ex.Message + "\n" + ex.StackTrace + ex.ErrorCode.ToString(objAppItemManger.objCulture));
+                      AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.E_WARNINGS, "Queue State:Error while calling ReadIOrequest menthod for Record: " + ((IItem)lstRecords[iUserlong]).ItemName + ex.Message + "\n" + ex.StackTrace + ex.ErrorCode.ToString(objAppItemManager.objCulture));
                       eRet = lstRecords[iUserlong].SetState(RecordState.ReadFailure, eRet);
                     }
                   }
@@ -1027,7 +1022,7 @@ namespace DRAVEVIO.DTM500.Library
                   // if it is not null
                   if (objICServerRequest != null)
                   {
-                    if (objAppItemManger.IsFdtLocked == true)
+                    if (objAppItemManager.IsFdtLocked == true)
                     {
                       AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "Device is locked, Will not do write Operation");
                       eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, GeneralCodes.E_DEVICE_LOCKED);
@@ -1077,7 +1072,7 @@ namespace DRAVEVIO.DTM500.Library
                       }
                       catch (COMException ex)
                       {
-                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Error while calling WriteIORequest menthod for Record: " + ((IItem)lstRecords[iUserlong]).ItemName + ex.Message + "\n" + ex.StackTrace + ex.ErrorCode.ToString(objAppItemManger.objCulture));
+                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Error while calling WriteIORequest menthod for Record: " + ((IItem)lstRecords[iUserlong]).ItemName + ex.Message + "\n" + ex.StackTrace + ex.ErrorCode.ToString(objAppItemManager.objCulture));
                         eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, eRet);
                       }
                       catch (Exception ex)
@@ -1102,8 +1097,7 @@ namespace DRAVEVIO.DTM500.Library
           }
         }
       }
-      ViewResult ret = ViewResult.S_OK;
-      return ret;
+      return ViewResult.S_OK;
     }
     catch (Exception e)
     {
@@ -1153,8 +1147,8 @@ namespace DRAVEVIO.DTM500.Library
     bool bExists = false;
     string szVal = string.Empty;
 
-    eRet = objAppItemManger.PutString(intCommErrorApplItmHandle, string.Empty, false, true);
-    eRet = objAppItemManger.FindItemByName("&&private_PM&&Address", out intCurrentState, ref bExists);
+    eRet = objAppItemManager.PutString(intCommErrorApplItmHandle, string.Empty, false, true);
+    eRet = objAppItemManager.FindItemByName("&&private_PM&&Address", out intCurrentState, ref bExists);
     if (bExists)
       eRet = objAppletRef.AppletItemManagerInstance.fncPutStringValue(intCurrentState, AddressInfo);
     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "ConnectResponse- Address has been put "+AddressInfo);
@@ -1168,9 +1162,9 @@ namespace DRAVEVIO.DTM500.Library
         {
           if ("DeviceId" == strArrCSV_KeyParamList[intCurrentState])
           {
-            eRet = objAppItemManger.FindItemByName("&&private_PM&&DeviceId", out intItemHandle, ref bExists);
+            eRet = objAppItemManager.FindItemByName("&&private_PM&&DeviceId", out intItemHandle, ref bExists);
             szVal = AttachdeviceInfo.GetValue(intCurrentState).ToString();
-            eRet = objAppItemManger.PutString(intItemHandle, szVal, false, true);
+            eRet = objAppItemManager.PutString(intItemHandle, szVal, false, true);
             break;
           }
         }
@@ -1178,9 +1172,9 @@ namespace DRAVEVIO.DTM500.Library
         {
           if ("VendorId" == strArrCSV_KeyParamList[intCurrentState])
           {
-            eRet = objAppItemManger.FindItemByName("&&private_PM&&VendorId", out intItemHandle, ref bExists);
+            eRet = objAppItemManager.FindItemByName("&&private_PM&&VendorId", out intItemHandle, ref bExists);
             szVal = AttachdeviceInfo.GetValue(intCurrentState).ToString();
-            eRet = objAppItemManger.PutString(intItemHandle, szVal, false, true);
+            eRet = objAppItemManager.PutString(intItemHandle, szVal, false, true);
             break;
           }
         }
@@ -1194,7 +1188,7 @@ namespace DRAVEVIO.DTM500.Library
       eRet = SetConnectState(RecordState.Connected);
     else
     {
-      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "ConnectResponse- Not connected because of " + hResult.ToString(objAppItemManger.objCulture));
+      AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "ConnectResponse- Not connected because of " + hResult.ToString(objAppItemManager.objCulture));
       eRet = SetConnectState(RecordState.NotConnected);
     }
 
@@ -1213,13 +1207,13 @@ namespace DRAVEVIO.DTM500.Library
     if (CSV_E_TIMEOUT == bytReason)
     {
       AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "DisConnectIndication- TIMEOUT");
-      eRet = objAppItemManger.PutString(intCommErrorApplItmHandle, TIMEOUTERROR, false, true);
+      eRet = objAppItemManager.PutString(intCommErrorApplItmHandle, TIMEOUTERROR, false, true);
       isError = true;
     }
     else if (CSV_E_COM_FAILED == bytReason)
     {
       AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_INFORMATIONAL, "DisConnectIndication- FAILED");
-      eRet = objAppItemManger.PutString(intCommErrorApplItmHandle, COMFAILED, false, true);
+      eRet = objAppItemManager.PutString(intCommErrorApplItmHandle, COMFAILED, false, true);
       isError = true;
     }
     if (eRet != GeneralCodes.S_OK)
@@ -1235,9 +1229,7 @@ namespace DRAVEVIO.DTM500.Library
 
   GeneralCodes ICServerResponse.DisConnectResponse()
   {
-    GeneralCodes eRet = GeneralCodes.S_OK;
-    eRet = SetConnectState(RecordState.NotConnected);
-    return eRet;
+    return SetConnectState(RecordState.NotConnected);
   }
 
   GeneralCodes ICServerResponse.ReadResponse(Int32  TransActionNumber, Int32  iResult, byte bytRespLen, ref int[] intRespArrayData, byte bytDataLen, ref int[] intDataArray)
@@ -1271,12 +1263,12 @@ namespace DRAVEVIO.DTM500.Library
 
   GeneralCodes ICServerResponse.SetAddressInfo(string AddressInfo)
   {
-    int intCurrentState = 0;
+    int intAddressHandle = 0;
     bool bExists = false;
     // *** Extract bus address and save in applet item
-    GeneralCodes eRet = objAppItemManger.FindItemByName("&&private_PM&&Address", out intCurrentState, ref bExists);
+    GeneralCodes eRet = objAppItemManager.FindItemByName("&&private_PM&&Address", out intAddressHandle, ref bExists);
     if (bExists)
-      eRet = objAppletRef.AppletItemManagerInstance.fncPutStringValue(intCurrentState, AddressInfo);
+      eRet = objAppletRef.AppletItemManagerInstance.fncPutStringValue(intAddressHandle, AddressInfo);
     return eRet;
   }
 
@@ -1359,7 +1351,7 @@ namespace DRAVEVIO.DTM500.Library
   {
     internal int iRecordControlHandle;
     internal int iRecordStateHandle;
-    internal double fltLastUpdateTime;
+    internal double dblLastUpdateTime;
     internal int iCycleTime;
     internal int intPriority;
   }

@@ -14,7 +14,7 @@ namespace DRAVEVIO.DTM500.Library
         private Applet objAppletReference;
         private List<SequenceC> lstSequenceItems;
         private Dictionary<string, int> objDictHandleNameCol;
-        private AppletItemManager objAppItemManger;
+        private AppletItemManager objAppItemManager;
         private IExposed objExposed;
         private string strComponentName = "DTGSVApplet - SequenceManager";
         private Dictionary<string, SequenceData> lstSequences = new Dictionary<string, SequenceData>();
@@ -92,14 +92,14 @@ namespace DRAVEVIO.DTM500.Library
 
             try
             {
-                AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.InfoLevel3, "Going to start registering the Sequences and the count is " + this.lstSequenceItems.Count.ToString(objAppItemManger.objCulture));
+                AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.InfoLevel3, "Going to start registering the Sequences and the count is " + this.lstSequenceItems.Count.ToString(objAppItemManager.objCulture));
                 for (int intIndex = 0; intIndex < this.lstSequenceItems.Count; intIndex++)
                 {
                     IItem clsCurItem = this.lstSequenceItems[intIndex];
                     genResult = clsCurItem.SecondInit(intIndex, this.intViewHandle, this.objAppletReference);
                     if (genResult != GeneralCodes.OK)
                     {
-                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Registering the Sequences ended abruptly as the return value for the Item " + intIndex.ToString(this.objAppItemManger.objCulture) + " is Not correct");
+                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Registering the Sequences ended abruptly as the return value for the Item " + intIndex.ToString(this.objAppItemManager.objCulture) + " is Not correct");
                         return genResult;
                     }
                 }
@@ -112,7 +112,7 @@ namespace DRAVEVIO.DTM500.Library
                 List<RecordStructureField> lstStructureField = null;
                 int[] intArrRecordTyp = new int[0];
                 int intFoundHandle = 0;
-                IDDManager clsDDManager = this.objAppItemManger.DDManagInstance;
+                IDDManager clsDDManager = this.objAppItemManager.DDManagInstance;
 
 
                 genResult = clsDDManager.NumberOfEntries("RECORD", out intRecordsCount);
@@ -124,12 +124,12 @@ namespace DRAVEVIO.DTM500.Library
                     genResult = clsDDManager.GetStaticRecordData(intFoundHandle, out strRecordName, out intNumberOfCP, out intArrRecordTyp, out intArrRecordHandle, out intArrRecordHandle, out lstStructureField);
                     //Debug here to see if something went wrong
                     if (genResult != GeneralCodes.OK)
-                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManger.objCulture) + " is not correct");
+                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManager.objCulture) + " is not correct");
 
                     genResult = this.objAppletReference.AppletItemManagerInstance.fncRegisterViewAtAppletItem("&&Record_State&&" + strRecordName, false, this.intViewHandle, ref intNumberOfCP,
                                         AppletHelper.UL_SQM_RECORD_STATE, (short)0);
                     if (genResult != GeneralCodes.OK)
-                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManger.objCulture) + " is not correct after registering");
+                        AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManager.objCulture) + " is not correct after registering");
 
                     if (intRecordsCount > 0)
                         genResult = clsDDManager.GetNextEntryHandle(ref intFoundHandle);
@@ -172,7 +172,7 @@ namespace DRAVEVIO.DTM500.Library
             try
             {
                 IItem clsSequenceC = new SequenceC(this.objExposed);
-                ((SequenceC)clsSequenceC).AppItemManager = this.objAppItemManger;
+                ((SequenceC)clsSequenceC).AppItemManager = this.objAppItemManager;
                 GeneralCodes retCode = clsSequenceC.InitFromDDM(iDdmHandle);
                 int idx;
                 //we need to know if records in a sequence donot exits in the SVD the we should remove the names prior to adding the entry, another option
@@ -227,16 +227,16 @@ namespace DRAVEVIO.DTM500.Library
         {
             set
             {
-                this.objAppItemManger = value;
+                this.objAppItemManager = value;
             }
         }
 
         internal int SearchActiveSequenceHandle(bool bWithSuspended)
         {
-            AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandle bWithSuspended is " + bWithSuspended.ToString(this.objAppItemManger.objCulture));
+            AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandle bWithSuspended is " + bWithSuspended.ToString(this.objAppItemManager.objCulture));
             if (this.intActiveSequenceIdx > 0 && this.lstSequenceItems[this.intActiveSequenceIdx].GetSequenceState() > (int)SequenceHw.StateMachine.SEQUENCE_STATE_READY)
             {
-                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandle this.intActiveSequenceIdx " + this.intActiveSequenceIdx.ToString(this.objAppItemManger.objCulture));
+                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandle this.intActiveSequenceIdx " + this.intActiveSequenceIdx.ToString(this.objAppItemManager.objCulture));
                 return this.intActiveSequenceIdx;
 
             }
@@ -244,7 +244,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 int intRetValue = -1;
                 int intEndIndex = this.lstSequenceItems.Count - 1;
-                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandlethis.lstSequenceItems.Count " + this.lstSequenceItems.Count.ToString(this.objAppItemManger.objCulture));
+                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandlethis.lstSequenceItems.Count " + this.lstSequenceItems.Count.ToString(this.objAppItemManager.objCulture));
                 for (int intCounter = 1; intCounter <= intEndIndex; intCounter++)
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:int counter and sequence names are" + this.lstSequenceItems[intCounter].ToString() + "\t" + intCounter.ToString());
@@ -279,7 +279,7 @@ namespace DRAVEVIO.DTM500.Library
                     }
                 }
 
-                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State: Return value from the SearchActiveSequenceHandle method is " + intRetValue.ToString(this.objAppItemManger.objCulture));
+                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State: Return value from the SearchActiveSequenceHandle method is " + intRetValue.ToString(this.objAppItemManager.objCulture));
                 return intRetValue;
             }
 
@@ -364,7 +364,7 @@ namespace DRAVEVIO.DTM500.Library
                         //Fwd to the above notify function
                         genRetCode = this.lstSequenceItems[lUserlong & AppletHelper.UL_IDX_MASK].Notify(this.objAppletReference, lAppletItemHandle, lUserlong);
                         if (genRetCode != GeneralCodes.OK)
-                            AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.AlarmMinor, "return value is not correct for Handle " + lAppletItemHandle.ToString(this.objAppItemManger.objCulture) + " UL_SQM_SEQUENCE_CONTROL");
+                            AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.AlarmMinor, "return value is not correct for Handle " + lAppletItemHandle.ToString(this.objAppItemManager.objCulture) + " UL_SQM_SEQUENCE_CONTROL");
                         this.intActiveSequenceIdx = this.SearchActiveSequenceHandle(false);
                         break;
                     case AppletHelper.UL_SQM_RECORD_STATE:
@@ -375,7 +375,7 @@ namespace DRAVEVIO.DTM500.Library
                             int intSeqIdx = this.intActiveSequenceIdx;
                             genRetCode = this.lstSequenceItems[this.intActiveSequenceIdx].Notify(this.objAppletReference, lAppletItemHandle, lUserlong);
                             if (genRetCode != GeneralCodes.OK)
-                                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.AlarmMinor, "return value is not correct for Handle " + lAppletItemHandle.ToString(this.objAppItemManger.objCulture) + " UL_SQM_SEQUENCE_CONTROL");
+                                AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.AlarmMinor, "return value is not correct for Handle " + lAppletItemHandle.ToString(this.objAppItemManager.objCulture) + " UL_SQM_SEQUENCE_CONTROL");
                             if (this.lstSequenceItems[intSeqIdx].GetSequenceState() == (int)SequenceHw.StateMachine.SEQUENCE_STATE_READY)
                                 this.intActiveSequenceIdx = this.SearchActiveSequenceHandle(false);
                         }
@@ -392,7 +392,7 @@ namespace DRAVEVIO.DTM500.Library
         }
         ViewResult IView.SetAppletItemManagRef(int lViewHandle, IAppletItemManager clsAppletIItemManager)
         {
-            AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.InfoLevel2, "ViewHandle for SequenceManger is " + lViewHandle.ToString(this.objAppItemManger.objCulture));
+            AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.InfoLevel2, "ViewHandle for SequenceManger is " + lViewHandle.ToString(this.objAppItemManager.objCulture));
             this.intViewHandle = lViewHandle;
             return ViewResult.OK;
         }
