@@ -17,22 +17,7 @@ namespace DRAVEVIO.DTM500.Library
         private AppletItemManager objAppItemManager;
         private IExposed objExposed;
         private string strComponentName = "DTGSVApplet - SequenceManager";
-        private Dictionary<string, SequenceData> lstSequences = new Dictionary<string, SequenceData>();
-        private List<string> lstSeqName = new List<string>();
         private int intCountryCode = 1033;
-
-        internal class SequenceData
-        {
-            internal string strSeqName;
-            internal bool blnAdjust;
-            internal bool blnForce;
-            internal SequenceData(string sSequenceName, bool bAdjust, bool bForce)
-            {
-                blnAdjust = bAdjust;
-                blnForce = bForce;
-                strSeqName = sSequenceName;
-            }
-        }
 
         internal SequenceManager(IExposed exposed)
         {
@@ -127,7 +112,7 @@ namespace DRAVEVIO.DTM500.Library
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManager.objCulture) + " is not correct");
 
                     genResult = this.objAppletReference.AppletItemManagerInstance.fncRegisterViewAtAppletItem("&&Record_State&&" + strRecordName, false, this.intViewHandle, ref intNumberOfCP,
-                                        AppletHelper.UL_SQM_RECORD_STATE, (short)0);
+                                        AppletHelper.UL_SQM_RECORD_STATE, 0);
                     if (genResult != GeneralCodes.OK)
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(this.strComponentName, Severity.AlarmMinor, "Return value for the reccordhandle " + intFoundHandle.ToString(this.objAppItemManager.objCulture) + " is not correct after registering");
 
@@ -249,7 +234,7 @@ namespace DRAVEVIO.DTM500.Library
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:int counter and sequence names are" + this.lstSequenceItems[intCounter].ToString() + "\t" + intCounter.ToString());
 
-                    int intSeqState = (int)this.lstSequenceItems[intCounter].GetSequenceState();
+                    int intSeqState = this.lstSequenceItems[intCounter].GetSequenceState();
                     switch (this.lstSequenceItems[intCounter].GetSequenceState())
                     {
                         case (int)SequenceHw.StateMachine.SEQUENCE_STATE_READY:
@@ -299,9 +284,7 @@ namespace DRAVEVIO.DTM500.Library
             {
 
                 AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:Inside the StartSequence method and Sequence is found in collection " + sSequenceName);
-                int intSearchActiveSeqIdx;
-                intSearchActiveSeqIdx = SearchActiveSequenceHandle(false);
-                if (intSearchActiveSeqIdx > 0)
+                if (SearchActiveSequenceHandle(false) > 0)
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State:if sequence is already running do nothing");
                     return GeneralCodes.ReceiveMessageBufferEmpty;
