@@ -136,8 +136,8 @@ namespace DRAVEVIO.DTM500.Library
                                          out int[] iArrGxLimit, out double[] dArrGxLimit, out bool bLimitComp, out uint uiMin, out uint uiMax, out uint uiIncr, out uint[] uiArrGxLimit);
         GeneralCodes GetObjectDataDefault(int iHandle, out int iDefault, out string sDefault, out double dDefault, out byte[] bytArrDefault, out bool bDefault, out byte[] bytArrRetVal, out uint uiDefault);
         void GetEnumerationData(int iHandle, out string sName, out Dictionary<int, string> dictEnumText);
-        GeneralCodes GetRecordData(int iHandle, out RecordTypeId enmRecordType, out string sRecordName, out int iAttrLength, out int[] iArr1, out int[] iArr2, out int[] iArr3,
-                                   out int[] iArr4, out int[] iArr5, out int[] iArr6, out List<RecordStructureField> lst1, out List<RecordStructureField> lst2, out List<RecordStructureField> lst3);
+        GeneralCodes GetRecordData(int iHandle, out RecordTypeId enmRecordType, out string sRecordName, out int iAttrLength, out int[] iArrReadOverride, out int[] iArrRead, out int[] iArrReadTail,
+                                   out int[] iArrWriteOverride, out int[] iArrWrite, out int[] iArrWriteTail, out List<RecordStructureField> lstFieldsOverride, out List<RecordStructureField> lstRequestFields, out List<RecordStructureField> lstResponseFields);
         GeneralCodes GetStaticRecordData(int iHandle, out string sRecordName, out int iNumberOfCP, out int[] iArr1, out int[] iArr2, out int[] iArr3, out List<RecordStructureField> lstStructureField);
         GeneralCodes GetSequenceData(int iHandle, out string sSequenceName, out SequenceType enmSequenceType, out string[] sArrRecordNames);
     }

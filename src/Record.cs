@@ -72,7 +72,7 @@ namespace DRAVEVIO.DTM500.Library
         // to store const-bit to represent the direction of the request in the Direction attribute 
         private const int CONST_BIT_DIRECTION_RESPONSE  = 0x00000002;
         private const int CONST_BIT_DIRECTION_REQUEST   = 0x00000004;
-        private const int CONST_BIT_IS_APPLET_Item      = 0x00000008;
+        private const int CONST_BIT_IS_APPLET_ITEM      = 0x00000008;
 
         // to store AppletItem collection
         private AppletItemManager           objAppletItemManager;
@@ -147,7 +147,7 @@ namespace DRAVEVIO.DTM500.Library
 
         #endregion
 
-        #region Internal Mehods
+        #region Internal Methods
 
         internal GeneralCodes CalculateNewCyclicTime ( Applet objApplet )
         {
@@ -167,13 +167,13 @@ namespace DRAVEVIO.DTM500.Library
             // to calculate the minimum cyclic-time needed
 
             // to check if the record is also placed in view-Items
-            int                     iterFields              = 0x0000000A; // 10
+            int                     intFieldMask              = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
             foreach (  Record . Fields objFields in lstFields )
             {
-                if ((objFields . iBitMask & iterFields) == iterFields)
+                if ((objFields . iBitMask & intFieldMask) == intFieldMask)
                 {
                     // get the view-Entry-Data
-                    IItem objItem = (IItem)objAppletItemManager[objFields . iApItmOrConst];
+                    IItem objItem = objAppletItemManager[objFields . iApItmOrConst];
                     int intHandleInNotify = objApplet.RecordManagerInstance.ReadRecordForAppletItem(objItem.ItemName);
 
                     if (intHandle == intHandleInNotify)
@@ -229,7 +229,6 @@ namespace DRAVEVIO.DTM500.Library
             // if the any of Record State gets changed, then Write the record
             bool                                    bIsStateChanged     = false;
             GeneralCodes                            enmRetVal           = GeneralCodes . OK;
-            string                                  strRequest          = String . Empty;
             bIsNeeded                                                   = bForce;
             // there are 2 cases :
             // 1 ) The record gets set to the Record-State of READY at the same transitional step  that the data is placed into the
@@ -244,13 +243,13 @@ namespace DRAVEVIO.DTM500.Library
             {
                 // look into the each Fields member details and check if the state of record is changed to the specific state 
                 // in that case consider that the Record is also needed
-                int                                 iterFields          = 0x0000C;
+                int                                 intFieldMask          = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                 if ( ! bIsNeeded )
                 {
                     int         iFieldCount         = lstFields . Count - 1;
                     do
                     {
-                        if ( ( lstFields[iFieldCount] . iBitMask & iterFields ) == iterFields )
+                        if ( ( lstFields[iFieldCount] . iBitMask & intFieldMask ) == intFieldMask )
                         {
                             bIsStateChanged         = true;
                             AppletItem              objAppletItem   = (AppletItem)objAppletItemManager[lstFields[iFieldCount] . iApItmOrConst];
@@ -269,7 +268,7 @@ namespace DRAVEVIO.DTM500.Library
                     IDDManager  objDDManager = objAppletItemManager . DDManagInstance;
                     foreach (  Record . Fields objFields in lstFields )
                     {
-                        if ( ( objFields . iBitMask & iterFields ) == iterFields )
+                        if ( ( objFields . iBitMask & intFieldMask ) == intFieldMask )
                         {
                             AppletItem  objAppletItem = (AppletItem)objAppletItemManager[objFields . iApItmOrConst];
                             Flags       enmFlag;
@@ -302,13 +301,13 @@ namespace DRAVEVIO.DTM500.Library
         {
             if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )           // 0x00000008
             { 
-                int                     iterFields              = 0x0000000C; // 12
+                int                     intFieldMask              = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                 List<int>              lstAppItems             = new List<int>();
                 int[]                  intArrAppItems;
 
                 for ( int irecFieldCtr = 0 ; irecFieldCtr < lstFields . Count ; irecFieldCtr++ )
                 {
-                    if ( ( lstFields[irecFieldCtr] . iBitMask & iterFields ) == iterFields )
+                    if ( ( lstFields[irecFieldCtr] . iBitMask & intFieldMask ) == intFieldMask )
                         lstAppItems . Add ( lstFields[irecFieldCtr] . iApItmOrConst );
                 }
                 intArrAppItems    = new int[lstAppItems.Count];
@@ -321,7 +320,7 @@ namespace DRAVEVIO.DTM500.Library
 
         internal GeneralCodes Adjust ()
         {
-            GeneralCodes        enmRetVal = (GeneralCodes)(-2147467259);            //GENERAL_MEMORY_FAILED
+            GeneralCodes        enmRetVal = GeneralCodes.FAILED;
             
             try
             {
@@ -336,11 +335,11 @@ namespace DRAVEVIO.DTM500.Library
                     bool        bValue          = false;
                     byte[]      bytArrValue     = null;
                     UInt32      uintValue       = 0;
-                    int         iterFields      = 0x0000A;                                      // 10
+                    int         intFieldMask      = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
             
                     foreach (  Record . Fields objFields in lstFields )
                     {
-                        if ( ( objFields . iBitMask & iterFields ) == iterFields  )
+                        if ( ( objFields . iBitMask & intFieldMask ) == intFieldMask  )
                         {
                             switch ( objFields . enmDataTypeId )
                             {
@@ -421,12 +420,12 @@ namespace DRAVEVIO.DTM500.Library
             catch ( NullReferenceException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_ISSUE_INTERN, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 )  ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch ( ArgumentException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_ISSUE_INTERN, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             return(enmRetVal);
         }
@@ -441,7 +440,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 foreach (Record.Fields objFields in lstFields)
                 {
-                    if ( ( CONST_BIT_HAVE_READ_FIELDSOUT & objFields.iBitMask )  > 0 )          // 0x00000008
+                    if ( ( CONST_BIT_IS_APPLET_ITEM & objFields.iBitMask )  > 0 )          // 0x00000008
                     {
                         enmRetVal = objAppletItemManager . SetItemStateIntern ( objFields . iApItmOrConst,
                                                                                 (byte)iSetState,
@@ -459,7 +458,7 @@ namespace DRAVEVIO.DTM500.Library
                                              byte                   bytDataLen,
                                              ref int [ ]            iArrData )
         {
-            bool                                bDataToShort    = false;
+            bool                                bDataTooShort    = false;
             int[]                               intArrTelData  = new int[0];
             
             GeneralCodes                        enmRetVal       = ((IAppletItemManager)objAppletItemManager) . fncGetOctets (   intResponseHandle,    
@@ -467,14 +466,14 @@ namespace DRAVEVIO.DTM500.Library
                                                                                                false);
 
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item in read response -1" + strRecordName);
-            int bytLength = intArrTelData.Length;
-            intArrTelData = new int[bytLength];
+            int intLength = intArrTelData.Length;
+            intArrTelData = new int[intLength];
 
             if ( iRespLen > 0 )
-                enmRetVal = DTGHelper . BitsCopy ( iArrRespData, ( 8 * ( bytLength > iRespLen ? iRespLen : bytLength ) ), ref intArrTelData, 0, 0 );
+                enmRetVal = DTGHelper . BitsCopy ( iArrRespData, ( 8 * ( intLength > iRespLen ? iRespLen : intLength ) ), ref intArrTelData, 0, 0 );
 
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item in read response -2" + strRecordName);
-            enmRetVal = DTGHelper . LongToTel ( bytDataLen , 32, true, ref intArrTelData, ( 8 * ( bytLength - 4 ) ) );
+            enmRetVal = DTGHelper . LongToTel ( bytDataLen , 32, true, ref intArrTelData, ( 8 * ( intLength - 4 ) ) );
             
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item in read response -3 " + strRecordName);
             enmRetVal               = objAppletItemManager . PutOctets ( intResponseHandle, DTGHelper . IntArrToByteArr ( intArrTelData ), false, true );
@@ -491,14 +490,14 @@ namespace DRAVEVIO.DTM500.Library
             }
             AppletHelper.objDTGDebuggerHelper.DTGDebugMessage("Testing Code", Severity.SEV_DEBUG_HALT, "Got response for Item in read response -5" + strRecordName);
                     
-            enmRetVal   = DecodeResponseForFieldsOut ( bytDataLen, iArrData, ref bDataToShort);
+            enmRetVal   = DecodeResponseForFieldsOut ( bytDataLen, iArrData, ref bDataTooShort);
             if (enmRetVal != GeneralCodes.OK)
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "Return value After Decoding-Out in ReadResponse " + enmRetVal.ToString());
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item in read response -6 " + strRecordName);
 
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code" , Severity . SEV_DEBUG_HALT , "Got response for Item in read response - " + iResult);
             if ( iResult == 0 )
-                enmRetVal             = SetState ( ( bDataToShort ? RecordState . READ_DATA_RECIEVED | RecordState . READ_DATA_TOO_SHORT : RecordState . IDLE ), GeneralCodes . OK );
+                enmRetVal             = SetState ( ( bDataTooShort ? RecordState . READ_DATA_RECIEVED | RecordState . READ_DATA_TOO_SHORT : RecordState . IDLE ), GeneralCodes . OK );
             else
                 enmRetVal             = SetState ( RecordState . READ_DATA_RECIEVED, GeneralCodes . OK );
             
@@ -514,24 +513,24 @@ namespace DRAVEVIO.DTM500.Library
                                               int [ ]                      iArrRespData )
         {
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item -1 " + strRecordName);
-            int[]    iArrDDMITelData = new int[0];
+            int[]    intArrTelData = new int[0];
            
-            GeneralCodes        enmRetVal       = ((IAppletItemManager)objAppletItemManager) . fncGetOctets ( intResponseHandle, ref iArrDDMITelData, false);
+            GeneralCodes        enmRetVal       = ((IAppletItemManager)objAppletItemManager) . fncGetOctets ( intResponseHandle, ref intArrTelData, false);
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item -2 " + strRecordName);
             try
             {
-                int intLen = iArrDDMITelData.Length;
+                int intLen = intArrTelData.Length;
 
                 if ( bytRespLen > 0 )
-                    enmRetVal = DTGHelper . BitsCopy ( iArrRespData, ( 8 * ( intLen > bytRespLen ? bytRespLen : intLen ) ), ref iArrDDMITelData, 0, 0 );
+                    enmRetVal = DTGHelper . BitsCopy ( iArrRespData, ( 8 * ( intLen > bytRespLen ? bytRespLen : intLen ) ), ref intArrTelData, 0, 0 );
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item -3 " + strRecordName);
 
-                enmRetVal = DTGHelper . LongToTel ( 0, 32, true, ref iArrDDMITelData, ( 8 * ( intLen - 4 ) ) );
+                enmRetVal = DTGHelper . LongToTel ( 0, 32, true, ref intArrTelData, ( 8 * ( intLen - 4 ) ) );
                 
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item -4 " + strRecordName);
                 if ( enmRetVal != GeneralCodes . OK )
                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Return value after LongToTel in WriteResponse Method " + enmRetVal . ToString () );
-                enmRetVal               = objAppletItemManager . PutOctets ( intResponseHandle, DTGHelper . IntArrToByteArr ( iArrDDMITelData ), false, true );
+                enmRetVal               = objAppletItemManager . PutOctets ( intResponseHandle, DTGHelper . IntArrToByteArr ( intArrTelData ), false, true );
                 
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ("Testing Code", Severity . SEV_DEBUG_HALT, "Got response for Item -5 " + strRecordName);
 
@@ -606,10 +605,10 @@ namespace DRAVEVIO.DTM500.Library
                                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage( strComponentName , Severity .  SEV_DEBUG_RECORDS , "Queue State Notify " + enmCurrentRecordState.ToString());
                                 if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )   //0x00000008
                                 {
-                                    int     iterFields          = 0x0000000A;
+                                    int     intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
                                     for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                     {
-                                        if ( iterFields == ( iterFields & lstFields[intCount] . iBitMask ) )
+                                        if ( intFieldMask == ( intFieldMask & lstFields[intCount] . iBitMask ) )
                                             enmRetVal   = objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
                                                                                                                  (byte)AppItemStates . SAME_VALUE,
                                                                                                                  0,
@@ -642,10 +641,10 @@ namespace DRAVEVIO.DTM500.Library
                             AppletHelper . objDTGDebuggerHelper . DTGTraceMessage( strComponentName , Severity .  SEV_DEBUG_RECORDS , "Queue State Notify " + enmCurrentRecordState.ToString());
                             if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )   //0x00000008
                             {
-                                int     iterFields          = 0x0000000A;
+                                int     intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
                                 for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                 {
-                                    if ( iterFields == ( iterFields & lstFields[intCount] . iBitMask ) )
+                                    if ( intFieldMask == ( intFieldMask & lstFields[intCount] . iBitMask ) )
                                         enmRetVal   = objAppletItemManager . SetItemStateIntern (lstFields[intCount] . iApItmOrConst,
                                                                                                              (byte)AppItemStates . SAME_VALUE,
                                                                                                              0,
@@ -744,7 +743,7 @@ namespace DRAVEVIO.DTM500.Library
             catch (NullReferenceException objException)
             {
                 AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.SEV_ISSUE_INTERN, objException.Message + "\n" + objException.StackTrace);
-                return ((GeneralCodes)(-2147467259));  //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
           }
         }
 
@@ -755,9 +754,9 @@ namespace DRAVEVIO.DTM500.Library
             {
                 if (enmErrorCode != GeneralCodes.OK)
                 {
-                    int[] TelData = new int[4];
-                    GeneralCodes enmRetVal = DTGHelper.LongToTel((int)enmErrorCode, 32, true, ref TelData, 0);
-                    enmRetVal = objAppletItemManager.PutOctets(intResponseHandle, DTGHelper.IntArrToByteArr(TelData),false,true);
+                    int[] intArrTelData = new int[4];
+                    GeneralCodes enmRetVal = DTGHelper.LongToTel((int)enmErrorCode, 32, true, ref intArrTelData, 0);
+                    enmRetVal = objAppletItemManager.PutOctets(intResponseHandle, DTGHelper.IntArrToByteArr(intArrTelData),false,true);
                     if (enmRetVal != GeneralCodes.OK)
                     {
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "ErrorCode is " + enmRetVal.ToString()+" SetState");
@@ -771,12 +770,12 @@ namespace DRAVEVIO.DTM500.Library
             catch ( IndexOutOfRangeException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_ISSUE_INTERN, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch ( InvalidCastException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_ISSUE_INTERN, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             
         }
@@ -801,12 +800,12 @@ namespace DRAVEVIO.DTM500.Library
             catch (IndexOutOfRangeException objException)
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_ISSUE_INTERN, objException.Message + "\n" + objException.StackTrace);
-                return ((GeneralCodes)(-2147467259));  //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch (InvalidCastException objException)
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_ISSUE_INTERN, objException.Message + "\n" + objException.StackTrace);
-                return ((GeneralCodes)(-2147467259)); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
         }
 
@@ -816,9 +815,9 @@ namespace DRAVEVIO.DTM500.Library
 
         private GeneralCodes DecodeResponseForFieldsOut ( byte            bytDataLen,
                                                           int [ ]         iArrData,
-                                                          ref bool        bDataToShort )
+                                                          ref bool        bDataTooShort )
         {
-            GeneralCodes        enmRetVal       = (GeneralCodes)( -2147467259); //GENERAL_MEMORY_FAILED
+            GeneralCodes        enmRetVal       = GeneralCodes.FAILED;
 
             Single              sValue          = 0.0f;
             Double              dValue          = 0.0;
@@ -826,21 +825,20 @@ namespace DRAVEVIO.DTM500.Library
             string              strValue        = string . Empty;
             int[]               iArrValue       = new int[0];
 
-            bDataToShort                        = false;
+            bDataTooShort                        = false;
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity  . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 1 Method Called");
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity  . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 2" + lstFields . Count);
             if ( ( intBitMask & ( CONST_BIT_HAVE_READ_FIELDSOUT | CONST_BIT_HAVE_WRITE_FIELDSOUT ) ) > 0 ) //0x00000028
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 3 Inside if Condition.Mask Value " + intBitMask);
-                int         iterFields          = 0x0000000A;
+                int         intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
 
                 foreach ( Record . Fields objFields in lstFields )
                 {
-                    AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 4 bytmask " + iterFields);
+                    AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 4 bytmask " + intFieldMask);
                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 5 BitMask Value in Collection" + objFields . iBitMask);
-                    int itempoutputValue = iterFields & objFields . iBitMask;
-                    AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 6 if condition value" + itempoutputValue.ToString());
-                    if ( ( iterFields & objFields . iBitMask ) == iterFields )
+                    AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 6 if condition value" + ( intFieldMask & objFields . iBitMask ).ToString());
+                    if ( ( intFieldMask & objFields . iBitMask ) == intFieldMask )
                     {
                         AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 7 " + objFields.enmDataTypeId.ToString());
                         switch ( objFields . enmDataTypeId )
@@ -850,7 +848,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for UINT" );
-                                    bDataToShort            = true;
+                                    bDataTooShort            = true;
                                 }
                                 else
                                 {
@@ -871,7 +869,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for INT" );
-                                    bDataToShort            = true;
+                                    bDataTooShort            = true;
                                 }
                                 else
                                 {
@@ -892,7 +890,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for FLOAT" );
-                                    bDataToShort            = true;
+                                    bDataTooShort            = true;
                                 }
                                 else
                                 {
@@ -912,7 +910,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * ( bytDataLen ) ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for Double" );
-                                    bDataToShort            = true;
+                                    bDataTooShort            = true;
                                 }
                                 else
                                 {
@@ -946,7 +944,7 @@ namespace DRAVEVIO.DTM500.Library
                                                                                          true );
                                 }
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataToShort            = true;
+                                    bDataTooShort            = true;
                                 break;
                             case DataTypeId . String :
                                 lngValue                = ( 8 * bytDataLen ) - objFields . iBitOffsetFromDataStart;
@@ -964,13 +962,13 @@ namespace DRAVEVIO.DTM500.Library
                                                                                          true );
                                 }
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataToShort        = true;
+                                    bDataTooShort        = true;
                                 break;
                             case DataTypeId . Bcd :
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for BCD" );
-                                    bDataToShort        = true;
+                                    bDataTooShort        = true;
                                 }
                                 else
                                 {
@@ -1004,12 +1002,12 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for PCA" );
-                                    bDataToShort    = true;
+                                    bDataTooShort    = true;
                                 }
                                 break;
                             case DataTypeId . HartDate :
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataToShort    = true;
+                                    bDataTooShort    = true;
                                 else
                                 {
                                     iArrValue       = new int [3];
@@ -1031,7 +1029,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for Bool" );
-                                    bDataToShort = true;
+                                    bDataTooShort = true;
                                 }
                                 else
                                 {
@@ -1060,7 +1058,7 @@ namespace DRAVEVIO.DTM500.Library
         {
             try
             {
-            GeneralCodes        enmRetVal       = (GeneralCodes)( -2147467259);     //GENERAL_MEMORY_FAILED
+            GeneralCodes        enmRetVal       = GeneralCodes.FAILED;
                 
             Single              sValue          = 0;
             Double              dValue          = 0;
@@ -1074,10 +1072,10 @@ namespace DRAVEVIO.DTM500.Library
             {
                 if ( ( intBitMask & ( CONST_BIT_HAVE_READ_FIELDSIN | CONST_BIT_HAVE_WRITE_FIELDSIN ) ) > 0 )          // 0x00000014
                 {
-                    int         iterFields          = 0x0000000C; // bytemask = 12          
+                    int         intFieldMask          = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                     foreach (  Record . Fields objFields in lstFields )
                     {
-                        if ( ( iterFields & objFields . iBitMask) == iterFields )               //0x0000000C)
+                        if ( ( intFieldMask & objFields . iBitMask) == intFieldMask )               //0x0000000C)
                         {
                             switch ( objFields . enmDataTypeId )
                             {
@@ -1188,9 +1186,9 @@ namespace DRAVEVIO.DTM500.Library
             }
             return ( RecordState . IDLE );
         }
-        catch (Exception eXp)
+        catch (Exception objException)
         {
-            AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "Testing...Record - ", Severity . SEV_DEBUG_OBJECTS, eXp.Message + eXp.StackTrace);
+            AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "Testing...Record - ", Severity . SEV_DEBUG_OBJECTS, objException.Message + objException.StackTrace);
             return RecordState.IDLE;
         }
         }
@@ -1206,13 +1204,13 @@ namespace DRAVEVIO.DTM500.Library
             Boolean             boolValue           = false;
             UInt32              uintValue           = 0;
 
-            GeneralCodes        enmRetVal      = (GeneralCodes)( -2147467259);     //GENERAL_MEMORY_FAILED
+            GeneralCodes        enmRetVal      = GeneralCodes.FAILED;
 
             try
             {
                 int intdecArrInReqTelegramCount    = iArrInReqTelegram.Length;
-                int intArrReadReqTelegramCount     = ( intRequestTelegramDataBitLen + ( intdecArrInReqTelegramCount * 8 ) + 7 ) / 8;
-                iArrBuildReqTelegram    = new int[intArrReadReqTelegramCount];
+                int intBuildReqTelegramLen     = ( intRequestTelegramDataBitLen + ( intdecArrInReqTelegramCount * 8 ) + 7 ) / 8;
+                iArrBuildReqTelegram    = new int[intBuildReqTelegramLen];
         
                 // copy the iArrInReqTelegram into the response-telegram, as we suppose that we place only the remaining data into the response telegram
                 enmRetVal               = DTGHelper . BitsCopy ( iArrInReqTelegram, intRequestTelegramStartDataBitIdx, ref iArrBuildReqTelegram, 0, 0 );
@@ -1220,14 +1218,14 @@ namespace DRAVEVIO.DTM500.Library
                 if ( enmRetVal != GeneralCodes . OK )
                 {
                     AppletHelper . objDTGDebuggerHelper . DTGTraceMessage ( strComponentName, Severity . SEV_DEBUG_HALT, "Not able to do the BitCopy in BuildRequestWithFields method" );
-                    return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                    return GeneralCodes.FAILED;
                 }
                 foreach (Record.Fields objFields in lstFields)
                 {
-                    if ( ( CONST_BIT_HAVE_READ_FIELDSIN & objFields . iBitMask ) > 0 )        // 0x00000004
+                    if ( ( CONST_BIT_DIRECTION_REQUEST & objFields . iBitMask ) > 0 )        // 0x00000004
                     {
                         // check if the given object is a framework object.. for this object the Endian information is important
-                        if ( ( CONST_BIT_IS_APPLET_Item & objFields . iBitMask ) > 0 )      //0x0000008                 
+                        if ( ( CONST_BIT_IS_APPLET_ITEM & objFields . iBitMask ) > 0 )      //0x0000008                 
                         {
                             switch ( objFields . enmDataTypeId )
                             {
@@ -1391,22 +1389,22 @@ namespace DRAVEVIO.DTM500.Library
             catch ( NullReferenceException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage ( strComponentName, Severity . SEV_DEBUG_HALT, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch ( IndexOutOfRangeException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage ( strComponentName, Severity . SEV_DEBUG_HALT, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch ( FormatException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage ( strComponentName, Severity . SEV_DEBUG_HALT, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             catch ( OverflowException objException )
             {
                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage ( strComponentName, Severity . SEV_DEBUG_HALT, objException . Message + "\n"  + objException . StackTrace);
-                return ( (GeneralCodes)( -2147467259 ) ); //GENERAL_MEMORY_FAILED
+                return GeneralCodes.FAILED;
             }
             return(enmRetVal);
         }
@@ -1428,28 +1426,28 @@ namespace DRAVEVIO.DTM500.Library
         {
             string strItemName = string.Empty;
             int intDataLen = 0;
-            GeneralCodes enmRetVal = (GeneralCodes)(-2147467259);       //GENERAL_MEMORY_FAILED
+            GeneralCodes enmRetVal = GeneralCodes.FAILED;
             Boolean bFound = false;
             int loopvar = 0;
-            int[] stdesc = new int[0];
-            int[] opfc = new int[0];
-            int[] nrdesc = new int[0];
-            int[] opcw = new int[0];
-            int[] cnrcw = new int[0];
-            int[] cnrfc = new int[0];
+            int[] intArrReadRequest = new int[0];
+            int[] intArrReadRequestTail = new int[0];
+            int[] intArrReadRequestOverride = new int[0];
+            int[] intArrWriteRequest = new int[0];
+            int[] intArrWriteRequestTail = new int[0];
+            int[] intArrWriteRequestOverride = new int[0];
             int intAttrLength = 0;
-            Boolean booleanContract = false, booleanSVDBitMask = false, booleanIsDynaRecord = false;
+            Boolean booleanHasRequestFields = false, booleanHasFieldsOut = false, booleanIsDynaRecord = false;
             List<RecordStructureField> fstrfieldlist = new List<RecordStructureField>();
             List<RecordStructureField> rstrfieldlist = new List<RecordStructureField>();
             List<RecordStructureField> dynaFieldList = new List<RecordStructureField>();
             int intFieldsMask = 0;
             int intItemHandle = 0;
-            int i = 0;
+            int intFieldEndBit = 0;
             RecordTypeId rectype = RecordTypeId.SIMPLE;
             enmRetVal = objAppletItemManager.DDManagInstance.GetRecordData
                  (iDdmHandle, out rectype, out strRecordName,
                  out intAttrLength,
-                 out nrdesc, out stdesc, out opfc, out cnrfc, out opcw, out cnrcw,
+                 out intArrReadRequestOverride, out intArrReadRequest, out intArrReadRequestTail, out intArrWriteRequestOverride, out intArrWriteRequest, out intArrWriteRequestTail,
                  out dynaFieldList,
                  out fstrfieldlist, out rstrfieldlist);
             if (enmRetVal != GeneralCodes.OK)
@@ -1460,14 +1458,14 @@ namespace DRAVEVIO.DTM500.Library
 
             if (rectype == RecordTypeId.READ)
             {
-                if (stdesc.Length == 0 && opfc.Length == 0)
+                if (intArrReadRequest.Length == 0 && intArrReadRequestTail.Length == 0)
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.SEV_DEBUG_HALT, "Read field is empty for the record" + strRecordName);
                 }
             }
             if (rectype == RecordTypeId.WRITE)
             {
-                if (opcw.Length == 0 && cnrcw.Length == 0)
+                if (intArrWriteRequest.Length == 0 && intArrWriteRequestTail.Length == 0)
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.SEV_DEBUG_HALT, "Write field is empty for the record" + strRecordName);
                 }
@@ -1491,21 +1489,21 @@ namespace DRAVEVIO.DTM500.Library
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "No data in Fields in IItem.InitFromDDM");
             }
-            if (nrdesc.Length != 0)
+            if (intArrReadRequestOverride.Length != 0)
             {
-                stdesc = new int[nrdesc.Length];
-                nrdesc.CopyTo(stdesc, 0);
-                nrdesc = new int[0];
+                intArrReadRequest = new int[intArrReadRequestOverride.Length];
+                intArrReadRequestOverride.CopyTo(intArrReadRequest, 0);
+                intArrReadRequestOverride = new int[0];
             }
             else
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "No data in readRequest in IItem.InitFromDDM");
             }
-            if (cnrfc.Length != 0)
+            if (intArrWriteRequestOverride.Length != 0)
             {
-                opcw = new int[cnrfc.Length];
-                cnrfc.CopyTo(opcw, 0);
-                cnrfc = new int[0];
+                intArrWriteRequest = new int[intArrWriteRequestOverride.Length];
+                intArrWriteRequestOverride.CopyTo(intArrWriteRequest, 0);
+                intArrWriteRequestOverride = new int[0];
             }
             else
             {
@@ -1516,7 +1514,7 @@ namespace DRAVEVIO.DTM500.Library
             if (fstrfieldlist.Count != 0)
             {
                 intDataLen = intAttrLength + 1;
-                booleanContract = true;
+                booleanHasRequestFields = true;
                 intFieldsMask = CONST_BIT_DIRECTION_REQUEST;
             }
             else
@@ -1526,7 +1524,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "This is dynarecord in IItem.InitFromDDM");
                 intAttrLength = rstrfieldlist.Count - 1;
-                if (!booleanContract && intAttrLength != 0)
+                if (!booleanHasRequestFields && intAttrLength != 0)
                 {
                     fstrfieldlist = new List<RecordStructureField>(rstrfieldlist);
                     intFieldsMask = CONST_BIT_DIRECTION_RESPONSE;
@@ -1537,7 +1535,7 @@ namespace DRAVEVIO.DTM500.Library
                     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_OBJECTS, "No data in Fields2 in IItem.InitFromDDM");
                 }
                 intDataLen = intDataLen + intAttrLength + 1;
-                booleanSVDBitMask = true;
+                booleanHasFieldsOut = true;
             }
             else
                 intFieldsMask |= CONST_BIT_DIRECTION_RESPONSE;
@@ -1560,7 +1558,7 @@ namespace DRAVEVIO.DTM500.Library
                     for (loopvar = 0; loopvar < fstrfieldlist.Count; loopvar++)
                     {
                         Fields objFields = new Fields();
-                        objFields.iBitMask = (int)fstrfieldlist[loopvar].enmEndian > 0 ? 1 : 0;
+                        objFields.iBitMask = fstrfieldlist[loopvar].intEndian > 0 ? CONST_BIT_ENDIAN_LH : 0;
                         objFields.iBitOffsetFromDataStart = (fstrfieldlist[loopvar].intByteOffset * 8) + fstrfieldlist[loopvar].intBitOffset;
 
                         if (fstrfieldlist[loopvar].strObjectIdentifier != null && fstrfieldlist[loopvar].strObjectIdentifier.Length > 0)
@@ -1569,7 +1567,7 @@ namespace DRAVEVIO.DTM500.Library
                             if (enmRetVal != GeneralCodes.OK)
                             {
                                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_HALT, "IItem.InitFromDDM Not able to find Item in the collection " + fstrfieldlist[loopvar].strObjectIdentifier);
-                                return ((GeneralCodes)(-2147467259));   //GENERAL_MEMORY_FAILED
+                                return GeneralCodes.FAILED;
                             }
                             if (intItemHandle != -1)
                             {
@@ -1581,13 +1579,13 @@ namespace DRAVEVIO.DTM500.Library
                                 if (enmRetVal != GeneralCodes.OK)
                                 {
                                     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_HALT, "IItem.InitFromDDM Not able to Retrieve object-Info for " + fstrfieldlist[loopvar].strObjectIdentifier);
-                                    return ((GeneralCodes)(-2147467259));   //GENERAL_MEMORY_FAILED
+                                    return GeneralCodes.FAILED;
                                 }
 
                                 switch (objFields.enmDataTypeId)
                                 {
                                     case DataTypeId.Float:
-                                        objFields.iBitLen = 32;     // firmware says, it's always a floating of 4 Bytes
+                                        objFields.iBitLen = FLOAT_BIT_SIZE;     // firmware says, it's always a floating of 4 Bytes
                                         break;
                                     case DataTypeId.Double:
                                         objFields.iBitLen = DOUBLE_BIT_SIZE;
@@ -1613,7 +1611,7 @@ namespace DRAVEVIO.DTM500.Library
                                         objFields.iBitLen = intDataLen * 8;
                                         break;
                                 }
-                                objFields.iBitMask = objFields.iBitMask | CONST_BIT_IS_APPLET_Item; // mark it as a normal applet item from the framework list
+                                objFields.iBitMask = objFields.iBitMask | CONST_BIT_IS_APPLET_ITEM; // mark it as a normal applet item from the framework list
                             }
                             else
                             {
@@ -1629,10 +1627,10 @@ namespace DRAVEVIO.DTM500.Library
                         }
                         if ((intFieldsMask & CONST_BIT_DIRECTION_REQUEST) > 0)
                         {
-                            i = objFields.iBitOffsetFromDataStart + objFields.iBitLen;
+                            intFieldEndBit = objFields.iBitOffsetFromDataStart + objFields.iBitLen;
 
-                            if (i > intRequestTelegramDataBitLen)
-                                intRequestTelegramDataBitLen = i;
+                            if (intFieldEndBit > intRequestTelegramDataBitLen)
+                                intRequestTelegramDataBitLen = intFieldEndBit;
                         }
                         objFields.iBitMask = objFields.iBitMask | intFieldsMask;
 
@@ -1650,21 +1648,21 @@ namespace DRAVEVIO.DTM500.Library
             }
 
             // read request telegram
-            if ( stdesc.Length != 0 )
+            if ( intArrReadRequest.Length != 0 )
             {
-                intDataLen = stdesc.Length;
+                intDataLen = intArrReadRequest.Length;
                 intBitMask = CONST_BIT_READ_RECORD | intBitMask;
-                intArrReadReqTelegram = new int[stdesc.Length];
-                stdesc.CopyTo(intArrReadReqTelegram, 0);
+                intArrReadReqTelegram = new int[intArrReadRequest.Length];
+                intArrReadRequest.CopyTo(intArrReadReqTelegram, 0);
             }
-            if ( opfc.Length != 0 )
+            if ( intArrReadRequestTail.Length != 0 )
             {
                 intBitMask = CONST_BIT_READ_RECORD | intBitMask;
                 int[] intArrRequestTelegram = new int[intArrReadReqTelegram.Length];
                 intArrReadReqTelegram . CopyTo ( intArrRequestTelegram, 0 );
-                intArrReadReqTelegram   = new int[intArrReadReqTelegram.Length + opfc.Length];
+                intArrReadReqTelegram   = new int[intArrReadReqTelegram.Length + intArrReadRequestTail.Length];
                 intArrRequestTelegram.CopyTo(intArrReadReqTelegram, 0);
-                opfc.CopyTo( intArrReadReqTelegram, intArrRequestTelegram.Length );
+                intArrReadRequestTail.CopyTo( intArrReadReqTelegram, intArrRequestTelegram.Length );
             }
 
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Length of the Array(ReadRequest) is in IItem.InitFromDDM " + intArrReadReqTelegram . Length );
@@ -1676,46 +1674,46 @@ namespace DRAVEVIO.DTM500.Library
             {
                 if ( booleanIsDynaRecord )
                 {
-                    if ( booleanContract )
+                    if ( booleanHasRequestFields )
                     {
-                        intRequestTelegramStartDataBitIdx = stdesc.Length * 8;
+                        intRequestTelegramStartDataBitIdx = intArrReadRequest.Length * 8;
                         intBitMask = CONST_BIT_HAVE_READ_FIELDSIN | intBitMask;
                     }
-                    if ( booleanSVDBitMask )
+                    if ( booleanHasFieldsOut )
                         intBitMask = CONST_BIT_HAVE_READ_FIELDSOUT | intBitMask;
                 }
                 else
                 {
-                    if ( booleanContract )
+                    if ( booleanHasRequestFields )
                         intBitMask = CONST_BIT_HAVE_READ_FIELDSOUT | intBitMask;
                 }
             }
             if ( !booleanIsDynaRecord || ( intBitMask & CONST_BIT_READ_RECORD ) == 0 )
             {
                 // write request telegram
-                if ( opcw.Length != 0 )
+                if ( intArrWriteRequest.Length != 0 )
                 {
-                    intDataLen = opcw.Length;
+                    intDataLen = intArrWriteRequest.Length;
                     intBitMask = CONST_BIT_WRITE_RECORD | intBitMask;
-                    intArrWriteReqTelegram = new int[opcw.Length];
-                    opcw.CopyTo(intArrWriteReqTelegram, 0);
+                    intArrWriteReqTelegram = new int[intArrWriteRequest.Length];
+                    intArrWriteRequest.CopyTo(intArrWriteReqTelegram, 0);
                 }
-                if ( cnrcw.Length != 0 )
+                if ( intArrWriteRequestTail.Length != 0 )
                 {
                     intBitMask = CONST_BIT_WRITE_RECORD | intBitMask;
                     int[] intArrRequestTelegram = new int[intArrWriteReqTelegram.Length];
                     intArrWriteReqTelegram . CopyTo ( intArrRequestTelegram, 0 );
-                    intArrWriteReqTelegram   = new int[intArrWriteReqTelegram.Length + cnrcw.Length];
+                    intArrWriteReqTelegram   = new int[intArrWriteReqTelegram.Length + intArrWriteRequestTail.Length];
                     intArrRequestTelegram.CopyTo(intArrWriteReqTelegram, 0);
-                    cnrcw.CopyTo( intArrWriteReqTelegram, intArrRequestTelegram.Length );
+                    intArrWriteRequestTail.CopyTo( intArrWriteReqTelegram, intArrRequestTelegram.Length );
                 }
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Length of the Array(writeRequest) is in IItem.InitFromDDM " + intArrWriteReqTelegram . Length );
                 if ( ( intBitMask & CONST_BIT_WRITE_RECORD ) > 0 )
                 {
-                    intRequestTelegramStartDataBitIdx = opcw.Length * 8;
-                    if ( booleanContract )
+                    intRequestTelegramStartDataBitIdx = intArrWriteRequest.Length * 8;
+                    if ( booleanHasRequestFields )
                         intBitMask = CONST_BIT_HAVE_WRITE_FIELDSIN | intBitMask;
-                    if ( booleanSVDBitMask )
+                    if ( booleanHasFieldsOut )
                         intBitMask = CONST_BIT_HAVE_WRITE_FIELDSOUT | intBitMask;
                 }
             }
@@ -1724,7 +1722,7 @@ namespace DRAVEVIO.DTM500.Library
 
         GeneralCodes IItem . SecondInit ( int iIndex, int iViewHandle, Applet objApplet )
         {
-            Boolean enmFoundOut = false;
+            Boolean bFound = false;
 
             GeneralCodes enmRetVal   = ( GeneralCodes . OK );
 
@@ -1732,7 +1730,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 foreach ( Record . Fields objFields in lstFields )
                 {
-                    if ( ( objFields . iBitMask & CONST_BIT_IS_APPLET_Item ) != 0 && ( objFields . iBitMask & CONST_BIT_DIRECTION_RESPONSE ) != 0 )
+                    if ( ( objFields . iBitMask & CONST_BIT_IS_APPLET_ITEM ) != 0 && ( objFields . iBitMask & CONST_BIT_DIRECTION_RESPONSE ) != 0 )
                     {
                         IItem objItem = objAppletItemManager [ objFields . iApItmOrConst ];
                         enmRetVal = objApplet . RecordManagerInstance . AddReadRecordToAppletItem ( objItem . ItemName, iIndex );
@@ -1746,7 +1744,7 @@ namespace DRAVEVIO.DTM500.Library
 
             try
             {
-                enmRetVal = objAppletItemManager . FindItemByName ( "&&Record_Response&&" + strRecordName , out intResponseHandle, ref enmFoundOut );
+                enmRetVal = objAppletItemManager . FindItemByName ( "&&Record_Response&&" + strRecordName , out intResponseHandle, ref bFound );
             }
             catch ( NullReferenceException )
             {
@@ -1758,7 +1756,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_HALT, "Not able to Find Item in the collection &&Record_Response&&" + strRecordName );
             }
-            if ( enmRetVal == GeneralCodes.OK && enmFoundOut )
+            if ( enmRetVal == GeneralCodes.OK && bFound )
             {
                 if ( enmRetVal == GeneralCodes.OK)
                 {

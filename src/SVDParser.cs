@@ -398,34 +398,34 @@ namespace DRAVEVIO.DTM500.Library
                     objStructureField.intObjectConst = (int)GetNumber(objField, "const", 0);
                     objStructureField.intByteOffset = (int)GetNumber(objField, "byte", 0);
                     objStructureField.intBitOffset = (int)GetNumber(objField, "bit", 0);
-                    objStructureField.enmEndian = GetText(objField, "endian", "HL") == "LH" ? 1 : 0;
+                    objStructureField.intEndian = GetText(objField, "endian", "HL") == "LH" ? 1 : 0;
                     lstFields.Add(objStructureField);
                 }
             }
             return lstFields;
         }
 
-        //a record: type, read request telegram (iArr2), write request telegram (iArr5), request fields (lst2) and response fields (lst3)
-        public GeneralCodes GetRecordData(int iHandle, out RecordTypeId enmRecordType, out string sRecordName, out int iAttrLength, out int[] iArr1, out int[] iArr2, out int[] iArr3,
-                                          out int[] iArr4, out int[] iArr5, out int[] iArr6, out List<RecordStructureField> lst1, out List<RecordStructureField> lst2, out List<RecordStructureField> lst3)
+        //a record: type, read request telegram (iArrRead), write request telegram (iArrWrite), request fields (lstRequestFields) and response fields (lstResponseFields)
+        public GeneralCodes GetRecordData(int iHandle, out RecordTypeId enmRecordType, out string sRecordName, out int iAttrLength, out int[] iArrReadOverride, out int[] iArrRead, out int[] iArrReadTail,
+                                          out int[] iArrWriteOverride, out int[] iArrWrite, out int[] iArrWriteTail, out List<RecordStructureField> lstFieldsOverride, out List<RecordStructureField> lstRequestFields, out List<RecordStructureField> lstResponseFields)
         {
             enmRecordType = RecordTypeId.SIMPLE;
             sRecordName = string.Empty;
             iAttrLength = 0;
-            iArr1 = iArr2 = iArr3 = iArr4 = iArr5 = iArr6 = new int[0];
-            lst1 = new List<RecordStructureField>();
-            lst2 = new List<RecordStructureField>();
-            lst3 = new List<RecordStructureField>();
+            iArrReadOverride = iArrRead = iArrReadTail = iArrWriteOverride = iArrWrite = iArrWriteTail = new int[0];
+            lstFieldsOverride = new List<RecordStructureField>();
+            lstRequestFields = new List<RecordStructureField>();
+            lstResponseFields = new List<RecordStructureField>();
             try
             {
                 XmlElement objElement = GetEntry(iHandle, "RECORD");
                 sRecordName = objElement.GetAttribute("name");
                 enmRecordType = (RecordTypeId)Enum.Parse(typeof(RecordTypeId), GetText(objElement, "type", "SIMPLE"));
-                iArr2 = GetNumbers(GetText(objElement, "read", string.Empty));
-                iArr5 = GetNumbers(GetText(objElement, "write", string.Empty));
-                lst2 = GetFields(objElement, "REQUEST");
-                lst3 = GetFields(objElement, "RESPONSE");
-                iAttrLength = lst2.Count + lst3.Count;
+                iArrRead = GetNumbers(GetText(objElement, "read", string.Empty));
+                iArrWrite = GetNumbers(GetText(objElement, "write", string.Empty));
+                lstRequestFields = GetFields(objElement, "REQUEST");
+                lstResponseFields = GetFields(objElement, "RESPONSE");
+                iAttrLength = lstRequestFields.Count + lstResponseFields.Count;
                 return GeneralCodes.OK;
             }
             catch (Exception objException)
@@ -481,6 +481,6 @@ namespace DRAVEVIO.DTM500.Library
         internal int intObjectConst;
         internal int intByteOffset;
         internal int intBitOffset;
-        internal int enmEndian;         // > 0: least significant byte first
+        internal int intEndian;         // > 0: least significant byte first
     }
 }
