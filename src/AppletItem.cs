@@ -83,16 +83,15 @@ namespace DRAVEVIO.DTM500.Library
         GeneralCodes IItem.InitFromDDM(int intHandle)
         {
             Flags enmRetFlags = 0;
-            double intMin = 0, intMax = 0;
+            double dblMin = 0, dblMax = 0;
             string strFormat = string.Empty;
             string[] apstrEnumText = new string[0];
             string strEnumValRef = string.Empty, strClassList = string.Empty, strEnumRef = string.Empty;
             bool blnIsCServer = false;
-            int blnIsCServerN = 0;
+            int intLowerIndex = 0;
             Limit enmRetLimit = 0;
             double dblRetMin = 0, dblRetMax = 0, dblRetIncr = 0;
             double[] adblGxLimit = new double[0];
-            float[] afltGxLimit = new float[0];
             int intRetMin = 0, intRetMax = 0, intRetIncr = 0;
             int[] aintGxLimit = new int[0];
             bool bLimitComp = false;
@@ -111,7 +110,7 @@ namespace DRAVEVIO.DTM500.Library
             intItemHandle = intHandle;
 
             //Get the parameter type and other misc info of the paramter with the given Helphandle.
-            enmRetVal = objAppletItemManager.DDManagInstance.GetObjectDataRest(intHandle, out enmRetFlags, out intMin, out intMax, out strFormat, out apstrEnumText, out strEnumValRef);
+            enmRetVal = objAppletItemManager.DDManagInstance.GetObjectDataRest(intHandle, out enmRetFlags, out dblMin, out dblMax, out strFormat, out apstrEnumText, out strEnumValRef);
             intFlags = (int)enmRetFlags;
 
             //Get the parameter type and other misc info of the paramter with the given Helphandle.
@@ -124,20 +123,20 @@ namespace DRAVEVIO.DTM500.Library
 
             // If a parameter beginns with '&&' this is a systemparamter and can't be changed.
             if (strClassList.Length > 2)
-                if (string.Compare("&&", strClassList.Substring(0, 2)) == 0)
-                    intFlags |= 16384;
+                if (string.Compare(AppletHelper.DOUBLEAMPERSAND, strClassList.Substring(0, 2)) == 0)
+                    intFlags |= AppletHelper.FLAGS_PRIVATE_APPLET_ITEM;
 
             /* If the parameter is of type SYS it can't change,
              * so we don't need a shadow */
-            if ((16384 & intFlags) > 0 || (intFlags & 1) == 0)
+            if ((AppletHelper.FLAGS_PRIVATE_APPLET_ITEM & intFlags) > 0 || (intFlags & 1) == 0)
             {
-                blnIsCServerN = 1;
+                intLowerIndex = 1;
             }
             else
             {
                 // Check if this is a HartServer C parameter.
                 enmRetVal = objAppletItemManager.DDManagInstance.IsCServer(out blnIsCServer);
-                blnIsCServerN = (blnIsCServer) ? 1 : 0;
+                intLowerIndex = (blnIsCServer) ? 1 : 0;
                 // If this is a HartServer parameter, a shadow is required.
                 blnShadowReqd = !blnIsCServer;
             }
@@ -161,7 +160,7 @@ namespace DRAVEVIO.DTM500.Library
 
                 objTempObject = new HelpInfoForAppletItem();
 
-                if ((blnIsCServerN != 1) || (strFormat.Length > 0) || ((int)Limit.value_LIMIT != (int)enmRetLimit))
+                if ((intLowerIndex != 1) || (strFormat.Length > 0) || (Limit.value_LIMIT != enmRetLimit))
                 {
                     objTempObject.intCurrentMinIdx = (int)enmRetLimit;
                 }
@@ -198,11 +197,11 @@ namespace DRAVEVIO.DTM500.Library
                                 {
                                     case Limit.ARRAY_LIMIT:
                                         intSetValCount = adblGxLimit.Length;
-                                        intCount = intSetValCount - 1 + FLOAT_STEP_VAL_IDX;
+                                        intCount = intSetValCount - 1 + FIRST_FLOAT_SET_VAL_IDX;
                                         if (intCount < 7)
                                         {
                                             dblArrValues = new double[8];
-                                            intCount = FLOAT_STEP_VAL_IDX;
+                                            intCount = FIRST_FLOAT_SET_VAL_IDX;
                                             while (intCount <= 7)
                                             {
                                                 dblArrValues[intCount] = adblGxLimit[0];
@@ -216,7 +215,7 @@ namespace DRAVEVIO.DTM500.Library
                                         intSetValCount--;
                                         while (intSetValCount >= 0)
                                         {
-                                            dblArrValues[intSetValCount + FLOAT_STEP_VAL_IDX] = adblGxLimit[intSetValCount];
+                                            dblArrValues[intSetValCount + FIRST_FLOAT_SET_VAL_IDX] = adblGxLimit[intSetValCount];
                                             intSetValCount--;
                                         }
                                         break;
@@ -231,7 +230,7 @@ namespace DRAVEVIO.DTM500.Library
                                         break;
                                 }
 
-                                for (intI = blnIsCServerN; intI <= 3; intI++)
+                                for (intI = intLowerIndex; intI <= 3; intI++)
                                 {
                                     dblArrValues[intI] = dblDefaultVal;
                                 }
@@ -241,11 +240,11 @@ namespace DRAVEVIO.DTM500.Library
                                 {
                                     case Limit.ARRAY_LIMIT:
                                         intSetValCount = adblGxLimit.Length;
-                                        intCount = intSetValCount - 1 + FLOAT_STEP_VAL_IDX;
+                                        intCount = intSetValCount - 1 + FIRST_FLOAT_SET_VAL_IDX;
                                         if (intCount < 7)
                                         {
                                             fltArrValues = new double[8];
-                                            intCount = FLOAT_STEP_VAL_IDX;
+                                            intCount = FIRST_FLOAT_SET_VAL_IDX;
                                             while (intCount <= 7)
                                             {
                                                 fltArrValues[intCount] = (float)adblGxLimit[0];
@@ -259,7 +258,7 @@ namespace DRAVEVIO.DTM500.Library
                                         intSetValCount--;
                                         while (intSetValCount >= 0)
                                         {
-                                            fltArrValues[intSetValCount + FLOAT_STEP_VAL_IDX] = (float)adblGxLimit[intSetValCount];
+                                            fltArrValues[intSetValCount + FIRST_FLOAT_SET_VAL_IDX] = (float)adblGxLimit[intSetValCount];
                                             intSetValCount--;
                                         }
                                         break;
@@ -272,7 +271,7 @@ namespace DRAVEVIO.DTM500.Library
                                         break;
                                 }
 
-                                for (intI = blnIsCServerN; intI <= 3; intI++)
+                                for (intI = intLowerIndex; intI <= 3; intI++)
                                 {
                                     fltArrValues[intI] = (float)dblDefaultVal;
                                 }
@@ -283,16 +282,16 @@ namespace DRAVEVIO.DTM500.Library
                                 PutString(strDefaultVal, false, true);
                                 PutString(strDefaultVal, false, true);
                                 PutString(strDefaultVal, true, true);
-                                strArrValues[3] = strArrValues[2];
+                                strArrValues[(int)AccessIdx.DB_IDX] = strArrValues[(int)AccessIdx.VALUE_IDX];
 
                                 break;
 
                             case DataTypeId.INTEGER_PARM:
 
-                                InitShortArray(aintGxLimit, intRetIncr, blnIsCServerN, intDefaultVal, enmRetLimit);
+                                InitShortArray(aintGxLimit, intRetIncr, intLowerIndex, intDefaultVal, enmRetLimit);
                                 try
                                 {
-                                    Initintarray(blnIsCServerN, intRetIncr, intRetMin, enmRetLimit, aintGxLimit, intDefaultVal);
+                                    Initintarray(intLowerIndex, intRetIncr, intRetMin, enmRetLimit, aintGxLimit, intDefaultVal);
                                 }
                                 catch (System.Exception)
                                 {
@@ -302,10 +301,10 @@ namespace DRAVEVIO.DTM500.Library
                                 break;
                             case DataTypeId.UNSIGNED_PARM:
 
-                                Initintarray(blnIsCServerN, intRetIncr, intRetMin, enmRetLimit, aintGxLimit, intDefaultVal);
+                                Initintarray(intLowerIndex, intRetIncr, intRetMin, enmRetLimit, aintGxLimit, intDefaultVal);
                                 try
                                 {
-                                    Inituintarray(blnIsCServerN, uintRetIncr, uintRetMin, enmRetLimit, auintGxLimit, uintDefaultVal);
+                                    Inituintarray(intLowerIndex, uintRetIncr, uintRetMin, enmRetLimit, auintGxLimit, uintDefaultVal);
                                 }
                                 catch (System.Exception)
                                 {
@@ -321,11 +320,11 @@ namespace DRAVEVIO.DTM500.Library
                                 {
                                     case Limit.ARRAY_LIMIT:
                                         intSetValCount = aintGxLimit.Length;
-                                        intCount = intSetValCount - 1 + LONG_STEP_VAL_IDX;
+                                        intCount = intSetValCount - 1 + FIRST_LONG_SET_VAL_IDX;
                                         if (intCount < 7)
                                         {
                                             uintArrValues = new uint[8];
-                                            intCount = FLOAT_STEP_VAL_IDX;
+                                            intCount = LO_LIMIT_IDX;
                                             while (intCount <= 7)
                                             {
                                                 uintArrValues[intCount] = (uint)aintGxLimit[0];
@@ -334,12 +333,12 @@ namespace DRAVEVIO.DTM500.Library
                                         }
                                         else
                                             uintArrValues = new uint[intCount + 1];
-                                        uint uintConvertedMin = 0;
                                         uint uintConvertedVal = 0;
                                         uint uintConvertedMax = 0;
+                                        uint uintConvertedMin = 0;
 
-                                        DTGHelper.ConvertBcdToUInt((uint)aintGxLimit[0], out uintConvertedMin);
-                                        uintConvertedVal = uintConvertedMax = uintConvertedMin;
+                                        DTGHelper.ConvertBcdToUInt((uint)aintGxLimit[0], out uintConvertedVal);
+                                        uintConvertedMax = uintConvertedMin = uintConvertedVal;
 
                                         int intVal = 0;
                                         intSetValCount--;
@@ -347,18 +346,18 @@ namespace DRAVEVIO.DTM500.Library
                                         {
                                             intVal = aintGxLimit[intSetValCount];
 
-                                            DTGHelper.ConvertBcdToUInt((uint)intVal, out uintConvertedMin);
+                                            DTGHelper.ConvertBcdToUInt((uint)intVal, out uintConvertedVal);
 
-                                            if (uintConvertedMax > uintConvertedMin)
-                                                uintConvertedMax = uintConvertedMin;
-                                            else if (uintConvertedVal < uintConvertedMin)
-                                                uintConvertedVal = uintConvertedMin;
+                                            if (uintConvertedMin > uintConvertedVal)
+                                                uintConvertedMin = uintConvertedVal;
+                                            else if (uintConvertedMax < uintConvertedVal)
+                                                uintConvertedMax = uintConvertedVal;
 
-                                            uintArrValues[intSetValCount + LONG_STEP_VAL_IDX] = (uint)intVal;
+                                            uintArrValues[intSetValCount + FIRST_LONG_SET_VAL_IDX] = (uint)intVal;
                                             intSetValCount--;
                                         }
-                                        DTGHelper.ConvertUIntToBcd(uintConvertedMax, out uintMin);
-                                        DTGHelper.ConvertUIntToBcd(uintConvertedVal, out uintMax);
+                                        DTGHelper.ConvertUIntToBcd(uintConvertedMin, out uintMin);
+                                        DTGHelper.ConvertUIntToBcd(uintConvertedMax, out uintMax);
                                         break;
                                     case Limit.CURRENT_LIMIT:
                                         uintArrValues = new uint[7];
@@ -375,7 +374,7 @@ namespace DRAVEVIO.DTM500.Library
                                 uintArrValues[LO_LIMIT_IDX] = uintMin;
                                 uintArrValues[HI_LIMIT_IDX] = uintMax;
 
-                                for (intI = blnIsCServerN; intI <= 3; intI++)
+                                for (intI = intLowerIndex; intI <= 3; intI++)
                                 {
                                     uintArrValues[intI] = (uint)intDefaultVal;
                                 }
@@ -406,7 +405,7 @@ namespace DRAVEVIO.DTM500.Library
                                 PutBoolean(blnDefaultVal, false, true);
                                 PutBoolean(blnDefaultVal, false, true);
                                 PutBoolean(blnDefaultVal, true, true);
-                                blnArrValues[3] = blnArrValues[2];
+                                blnArrValues[(int)AccessIdx.DB_IDX] = blnArrValues[(int)AccessIdx.VALUE_IDX];
 
                                 break;
                             case DataTypeId.OCTETSTRING_T:
@@ -513,8 +512,8 @@ namespace DRAVEVIO.DTM500.Library
                     shortArrValues = new short[6];
                     if (intDataLength > 16)
                     {
-                        shortMin = (short)-32768;
-                        shortMax = (short)32767;
+                        shortMin = -32768;
+                        shortMax = 32767;
                     }
                     else
                     {
@@ -626,13 +625,13 @@ namespace DRAVEVIO.DTM500.Library
        /// <summary>
        /// Inituintarray
        /// </summary>
-       /// <param name="uintLowerIndex">The current index</param>
+       /// <param name="intLowerIndex">The current index</param>
        /// <param name="uintIncrementLong">The increment</param>
        /// <param name="uintMinLong">The min value</param>
        /// <param name="enmLimit">The enumerated type defining limits</param>
        /// <param name="uintArrLimitLong">The uint limit array</param>
        /// <param name="uintDefaultLong">The default value</param>
-        private void Inituintarray(int uintLowerIndex, uint uintIncrementLong, uint uintMinLong, Limit enmLimit,
+        private void Inituintarray(int intLowerIndex, uint uintIncrementLong, uint uintMinLong, Limit enmLimit,
                               uint[] uintArrLimitLong,
                               uint uintDefaultLong)
         {
@@ -697,17 +696,17 @@ namespace DRAVEVIO.DTM500.Library
                         uintMaxLong = UInt32.MaxValue;
                     }
                     else
-                        uintMaxLong = System.Convert.ToUInt32(Math.Pow(2, intDataLength)) - (uint)1;
+                        uintMaxLong = System.Convert.ToUInt32(Math.Pow(2, intDataLength)) - 1;
                     break;
             }
 
             uintEXArrValues[LO_LIMIT_IDX] = uintMinLong;
             uintEXArrValues[HI_LIMIT_IDX] = uintMaxLong;
 
-            while (uintLowerIndex <= 3)
+            while (intLowerIndex <= 3)
             {
-                uintEXArrValues[uintLowerIndex] = uintDefaultLong;
-                uintLowerIndex++;
+                uintEXArrValues[intLowerIndex] = uintDefaultLong;
+                intLowerIndex++;
             }
         }
 
@@ -721,7 +720,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 try
                 {
-                    if (null == (HelpInfoForAppletItem)objHelpInfoForAppletItem)
+                    if (null == objHelpInfoForAppletItem)
                     {
                         AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.WARNING, "SecondInit- Helperobject is null, But first time it is expected to be null");
                         return GeneralCodes.OK;
@@ -788,7 +787,7 @@ namespace DRAVEVIO.DTM500.Library
             get
             {
                 if (0 < intProtectCounter)
-                    return (intStates | 128);
+                    return (intStates | AppletHelper.APPLETITEM_STATE_VALUE_PROTECTED);
                 else
                     return intStates;
             }
@@ -837,24 +836,24 @@ namespace DRAVEVIO.DTM500.Library
         /// <returns>Success Failure</returns>
         internal GeneralCodes RegisterView(ViewEntryData objViewEntryData, bool bShadow)
         {
-            GeneralCodes enmRetStrMap = GeneralCodes.FAILED;
+            GeneralCodes enmRetVal = GeneralCodes.FAILED;
             if ((IsReadable(this.enmDataTypeId, bShadow, false) == GeneralCodes.OK) || !bShadow || (IsWriteable(this.enmDataTypeId, bShadow, false) == GeneralCodes.OK))
             {
                 if (bShadow)
                 {
                     List<ViewEntryData> lstViewsForShadow = objHelpInfoForAppletItem.lstViewsForShadow;
-                    enmRetStrMap = RegestrationViewHelper(objViewEntryData, ref lstViewsForShadow);
+                    enmRetVal = RegistrationViewHelper(objViewEntryData, ref lstViewsForShadow);
                     objHelpInfoForAppletItem.lstViewsForShadow = lstViewsForShadow;
                 }
                 else
                 {
-                    enmRetStrMap = RegestrationViewHelper(objViewEntryData, ref lstViewsForValue);
+                    enmRetVal = RegistrationViewHelper(objViewEntryData, ref lstViewsForValue);
                 }
             }
             else
-                enmRetStrMap = GeneralCodes.NO_READACCESS;
+                enmRetVal = GeneralCodes.NO_READACCESS;
 
-            return enmRetStrMap;
+            return enmRetVal;
         }
 
         /// <summary>
@@ -870,11 +869,11 @@ namespace DRAVEVIO.DTM500.Library
             if (bShadow)
             {
                 List<ViewEntryData> lstViewsForShadow = objHelpInfoForAppletItem.lstViewsForShadow;
-                enmRetVal = UnregestrationViewHelper(iView, ref lstViewsForShadow);
+                enmRetVal = UnregistrationViewHelper(iView, ref lstViewsForShadow);
                 objHelpInfoForAppletItem.lstViewsForShadow = lstViewsForShadow;
             }
             else
-                enmRetVal = UnregestrationViewHelper(iView, ref lstViewsForValue);
+                enmRetVal = UnregistrationViewHelper(iView, ref lstViewsForValue);
 
             return enmRetVal;
         }
@@ -921,7 +920,7 @@ namespace DRAVEVIO.DTM500.Library
                     {
                         // Set the Default-State and reset the Changed-Flag of the Applet-Item
                         intStates = (intStates | 2) & (~1);
-                        fltArrValues[0] = dblValue;
+                        fltArrValues[(int)AccessIdx.SHADOW_IDX] = dblValue;
                     }
                     else
                     {
@@ -992,12 +991,12 @@ namespace DRAVEVIO.DTM500.Library
                         if (enmRetVal == GeneralCodes.OK)
                         {
                             // Keep the previous value and check the Changed-Flag of the Applet-Item
-                            fltArrValues[1] = fltArrValues[2];
-                            if (fltArrValues[2] != dblValue)
+                            fltArrValues[(int)AccessIdx.OLD_VALUE_IDX] = fltArrValues[(int)AccessIdx.VALUE_IDX];
+                            if (fltArrValues[(int)AccessIdx.VALUE_IDX] != dblValue)
                             {
                                 // Reset the Ok-, SetAndOk- and Changed-Flag of the Applet-Item
-                                intStates &= (~28);
-                                fltArrValues[2] = dblValue;
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                fltArrValues[(int)AccessIdx.VALUE_IDX] = dblValue;
                             }
                         }
                     }
@@ -1058,7 +1057,7 @@ namespace DRAVEVIO.DTM500.Library
                     {
                         // Set the Default-State and reset the Changed-Flag of the Applet-Item
                         intStates = (intStates | 2) & (~1);
-                        dblArrValues[0] = dblValue;
+                        dblArrValues[(int)AccessIdx.SHADOW_IDX] = dblValue;
                     }
                     else
                     {
@@ -1125,12 +1124,12 @@ namespace DRAVEVIO.DTM500.Library
                         if (enmRetVal == GeneralCodes.OK)
                         {
                             // Keep the previous value and check the Changed-Flag of the Applet-Item
-                            dblArrValues[1] = dblArrValues[2];
-                            if (dblArrValues[2] != dblValue)
+                            dblArrValues[(int)AccessIdx.OLD_VALUE_IDX] = dblArrValues[(int)AccessIdx.VALUE_IDX];
+                            if (dblArrValues[(int)AccessIdx.VALUE_IDX] != dblValue)
                             {
                                 // Reset the Ok-, SetAndOk- and Changed-Flag of the Applet-Item
-                                intStates &= (~28);
-                                dblArrValues[2] = dblValue;
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                dblArrValues[(int)AccessIdx.VALUE_IDX] = dblValue;
                             }
                         }
                     }
@@ -1202,16 +1201,16 @@ namespace DRAVEVIO.DTM500.Library
                         {
                             // Set the Default-State and reset the Changed-Flag of the Applet-Item
                             intStates = (intStates | 2) & (~1);
-                            strArrValues[0] = sValue;
+                            strArrValues[(int)AccessIdx.SHADOW_IDX] = sValue;
                         }
                         else
                         {
                             // mark current value in future
-                            strArrValues[1] = strArrValues[2];
-                            if (sValue != strArrValues[2])
+                            strArrValues[(int)AccessIdx.OLD_VALUE_IDX] = strArrValues[(int)AccessIdx.VALUE_IDX];
+                            if (sValue != strArrValues[(int)AccessIdx.VALUE_IDX])
                             {
-                                intStates &= (~28);
-                                strArrValues[2] = sValue;
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                strArrValues[(int)AccessIdx.VALUE_IDX] = sValue;
                             }
                         }
                     }
@@ -1317,7 +1316,7 @@ namespace DRAVEVIO.DTM500.Library
                             }
                             // Reset the Ok-, SetAndOk- and Changed-Flag of the Applet-Item
                             if (blnModified)
-                                intStates &= (~28);
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
                         }
                     }
                     else
@@ -1361,17 +1360,17 @@ namespace DRAVEVIO.DTM500.Library
                 {
                     // Set the Default-State and reset the Changed-Flag of the Applet-Item
                     intStates = (intStates | 2) & (~1);
-                    blnArrValues[0] = bValue;
+                    blnArrValues[(int)AccessIdx.SHADOW_IDX] = bValue;
                 }
                 else
                 {
                     // mark current value in future
-                    blnArrValues[1] = blnArrValues[2];
+                    blnArrValues[(int)AccessIdx.OLD_VALUE_IDX] = blnArrValues[(int)AccessIdx.VALUE_IDX];
 
-                    if (blnArrValues[2] != bValue)
+                    if (blnArrValues[(int)AccessIdx.VALUE_IDX] != bValue)
                     {
-                        intStates &= (~28);
-                        blnArrValues[2] = bValue;
+                        intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                        blnArrValues[(int)AccessIdx.VALUE_IDX] = bValue;
                     }
                 }
             }
@@ -1476,7 +1475,7 @@ namespace DRAVEVIO.DTM500.Library
                         }
                         // Reset the Ok-, SetAndOk- and Changed-Flag of the Applet-Item
                         if (blnModified)
-                            intStates &= (~28);
+                            intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
                     }
                 }
                 else
@@ -1511,37 +1510,37 @@ namespace DRAVEVIO.DTM500.Library
                             // Set the Default-State and reset the Changed-Flag of the Applet-Item
                             intStates = (intStates | 2) & (~1);
                             //for knownDDM
-                            objbytArrValues[0, 0] = bytArr[0];
-                            objbytArrValues[0, 1] = bytArr[1];
-                            objbytArrValues[0, 2] = bytArr[2];
+                            objbytArrValues[(int)AccessIdx.SHADOW_IDX, 0] = bytArr[0];
+                            objbytArrValues[(int)AccessIdx.SHADOW_IDX, 1] = bytArr[1];
+                            objbytArrValues[(int)AccessIdx.SHADOW_IDX, 2] = bytArr[2];
                         }
                         else
                         {
                             DateTime objDateTime;
-                            string strDate = bytArr[1] + "/" + bytArr[2] + "/" + (bytArr[0] + 1900);
+                            string strDate = bytArr[AppletHelper.HARTDATE_MONTH_IDX] + "/" + bytArr[AppletHelper.HARTDATE_DAY_IDX] + "/" + (bytArr[AppletHelper.HARTDATE_YEAR_IDX] + 1900);
                             if (DateTime.TryParse(strDate, objUsCulture, DateTimeStyles.None, out objDateTime))
                             {
                                 // mark current value in future
-                                objbytArrValues[1, 0] = objbytArrValues[2, 0];
-                                objbytArrValues[1, 1] = objbytArrValues[2, 1];
-                                objbytArrValues[1, 2] = objbytArrValues[2, 2];
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, 0] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 0];
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, 1] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 1];
+                                objbytArrValues[(int)AccessIdx.OLD_VALUE_IDX, 2] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 2];
 
-                                bool blnModified = ((objbytArrValues[2, 0] != bytArr[0]) ? true : false);
-                                objbytArrValues[2, 0] = bytArr[0];
-                                blnModified = blnModified || (objbytArrValues[2, 1] != bytArr[1]);
-                                objbytArrValues[2, 1] = bytArr[1];
-                                blnModified = blnModified || (objbytArrValues[2, 2] != bytArr[2]);
-                                objbytArrValues[2, 2] = bytArr[2];
+                                bool blnModified = ((objbytArrValues[(int)AccessIdx.VALUE_IDX, 0] != bytArr[0]) ? true : false);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, 0] = bytArr[0];
+                                blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, 1] != bytArr[1]);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, 1] = bytArr[1];
+                                blnModified = blnModified || (objbytArrValues[(int)AccessIdx.VALUE_IDX, 2] != bytArr[2]);
+                                objbytArrValues[(int)AccessIdx.VALUE_IDX, 2] = bytArr[2];
 
                                 if (bCommit)
                                 {
-                                    objbytArrValues[3, 0] = objbytArrValues[2, 0];
-                                    objbytArrValues[3, 1] = objbytArrValues[2, 1];
-                                    objbytArrValues[3, 2] = objbytArrValues[2, 2];
+                                    objbytArrValues[(int)AccessIdx.DB_IDX, 0] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 0];
+                                    objbytArrValues[(int)AccessIdx.DB_IDX, 1] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 1];
+                                    objbytArrValues[(int)AccessIdx.DB_IDX, 2] = objbytArrValues[(int)AccessIdx.VALUE_IDX, 2];
                                 }
                                 if (blnModified)
                                 {
-                                    intStates &= (~28);
+                                    intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
                                 }
                                 enmRetVal = GeneralCodes.OK;
                             }
@@ -1617,7 +1616,7 @@ namespace DRAVEVIO.DTM500.Library
                     {
                         // Set the Default-State and reset the Changed-Flag of the Applet-Item
                         intStates = (intStates | 2) & (~1);
-                        uintEXArrValues[0] = uiValue;
+                        uintEXArrValues[(int)AccessIdx.SHADOW_IDX] = uiValue;
                     }
                     else
                     {
@@ -1627,11 +1626,11 @@ namespace DRAVEVIO.DTM500.Library
                         if (enmRetVal == GeneralCodes.OK)
                         {
                             // mark current value in future
-                            uintEXArrValues[1] = uintEXArrValues[2];
-                            if (uintEXArrValues[2] != uiValue)
+                            uintEXArrValues[(int)AccessIdx.OLD_VALUE_IDX] = uintEXArrValues[(int)AccessIdx.VALUE_IDX];
+                            if (uintEXArrValues[(int)AccessIdx.VALUE_IDX] != uiValue)
                             {
-                                intStates &= (~28);
-                                uintEXArrValues[2] = uiValue;
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                uintEXArrValues[(int)AccessIdx.VALUE_IDX] = uiValue;
                             }
                         }
                         else
@@ -1713,7 +1712,7 @@ namespace DRAVEVIO.DTM500.Library
                     {
                         // Set the Default-State and reset the Changed-Flag of the Applet-Item
                         intStates = (intStates | 2) & (~1);
-                        intArrValues[0] = iValue;
+                        intArrValues[(int)AccessIdx.SHADOW_IDX] = iValue;
                     }
                     else
                     {
@@ -1723,11 +1722,11 @@ namespace DRAVEVIO.DTM500.Library
                         if (enmRetVal == GeneralCodes.OK)
                         {
                             // mark current value in future
-                            intArrValues[1] = intArrValues[2];
-                            if (intArrValues[2] != iValue)
+                            intArrValues[(int)AccessIdx.OLD_VALUE_IDX] = intArrValues[(int)AccessIdx.VALUE_IDX];
+                            if (intArrValues[(int)AccessIdx.VALUE_IDX] != iValue)
                             {
-                                intStates &= (~28);
-                                intArrValues[2] = iValue;
+                                intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                intArrValues[(int)AccessIdx.VALUE_IDX] = iValue;
                             }
                         }
                         else
@@ -1796,7 +1795,7 @@ namespace DRAVEVIO.DTM500.Library
                         {
                             // Set the Default-State and reset the Changed-Flag of the Applet-Item
                             intStates = (intStates | 2) & (~1);
-                            uintArrValues[0] = iValue;
+                            uintArrValues[(int)AccessIdx.SHADOW_IDX] = iValue;
                         }
                         else
                         {
@@ -1806,11 +1805,11 @@ namespace DRAVEVIO.DTM500.Library
                             if (enmRetval == GeneralCodes.OK)
                             {
                                 // mark current value in future
-                                uintArrValues[1] = uintArrValues[2];
-                                if (uintArrValues[2] != iValue)
+                                uintArrValues[(int)AccessIdx.OLD_VALUE_IDX] = uintArrValues[(int)AccessIdx.VALUE_IDX];
+                                if (uintArrValues[(int)AccessIdx.VALUE_IDX] != iValue)
                                 {
-                                    intStates &= (~28);
-                                    uintArrValues[2] = iValue;
+                                    intStates &= ~AppletHelper.APPLETITEM_STATE_VALUE_OK_BITS;
+                                    uintArrValues[(int)AccessIdx.VALUE_IDX] = iValue;
                                 }
                             }
                             else
@@ -1871,7 +1870,7 @@ namespace DRAVEVIO.DTM500.Library
         {
             int intN = 0;
             string sTemp = String.Empty;
-            int intI; byte[] sAr = new byte[0]; GeneralCodes enmRetVal = GeneralCodes.FAILED;
+            int intI; byte[] bytArrValue = new byte[0]; GeneralCodes enmRetVal = GeneralCodes.FAILED;
             try
             {
 
@@ -1961,12 +1960,12 @@ namespace DRAVEVIO.DTM500.Library
                         }
                         break;
                     case DataTypeId.OCTETS_PARM:
-                        sAr = DTGHelper.ConvertStringToPCA(sValue);
-                        enmRetVal = PutPCA(sAr, bShadow, bIntern, false);
+                        bytArrValue = DTGHelper.ConvertStringToPCA(sValue);
+                        enmRetVal = PutPCA(bytArrValue, bShadow, bIntern, false);
                         break;
                     case DataTypeId.HARTDATE_PARM:
                         {
-                            sAr = new byte[3];
+                            bytArrValue = new byte[3];
                             if (bDataBase)
                             {
                                 sValue = sValue.Trim();
@@ -1976,16 +1975,16 @@ namespace DRAVEVIO.DTM500.Library
                                     return GeneralCodes.INVALID_CONVERSION;
                                 try
                                 {
-                                    sAr[2] = byte.Parse(asTemp[2], objAppletItemManager.objCulture);
-                                    intN = ("Jan Feb Mar Apr May Jun Jul Aug Sep Oct Nov Dec").IndexOf(asTemp[1]);
+                                    bytArrValue[AppletHelper.HARTDATE_DAY_IDX] = byte.Parse(asTemp[2], objAppletItemManager.objCulture);
+                                    intN = AppletHelper.ENG3MONTH.IndexOf(asTemp[1]);
                                     intN /= 4;
                                     intN += 1;
-                                    sAr[1] = Convert.ToByte(intN, objAppletItemManager.objCulture);
+                                    bytArrValue[AppletHelper.HARTDATE_MONTH_IDX] = Convert.ToByte(intN, objAppletItemManager.objCulture);
                                     intN = int.Parse(asTemp[0], objAppletItemManager.objCulture);
                                     if (intN > 1899 && intN < 2156)
                                     {
-                                        sAr[0] = Convert.ToByte(intN - 1900);
-                                        enmRetVal = PutHartDate(sAr, bShadow, bIntern, false);
+                                        bytArrValue[AppletHelper.HARTDATE_YEAR_IDX] = Convert.ToByte(intN - 1900);
+                                        enmRetVal = PutHartDate(bytArrValue, bShadow, bIntern, false);
                                     }
                                 }
                                 catch (ArgumentNullException objArgumentNullException)
@@ -2019,10 +2018,10 @@ namespace DRAVEVIO.DTM500.Library
                                 DateTime dtTemp = DateTime.Parse(sValue, objAppletItemManager.objCulture);
                                 if (dtTemp.Year > 1899 && dtTemp.Year < 2156)
                                 {
-                                    sAr[1] = Convert.ToByte(dtTemp.Month, objAppletItemManager.objCulture);
-                                    sAr[2] = Convert.ToByte(dtTemp.Day, objAppletItemManager.objCulture);
-                                    sAr[0] = Convert.ToByte(dtTemp.Year - 1900, objAppletItemManager.objCulture);
-                                    enmRetVal = PutHartDate(sAr, bShadow, bIntern, false);
+                                    bytArrValue[AppletHelper.HARTDATE_MONTH_IDX] = Convert.ToByte(dtTemp.Month, objAppletItemManager.objCulture);
+                                    bytArrValue[AppletHelper.HARTDATE_DAY_IDX] = Convert.ToByte(dtTemp.Day, objAppletItemManager.objCulture);
+                                    bytArrValue[AppletHelper.HARTDATE_YEAR_IDX] = Convert.ToByte(dtTemp.Year - 1900, objAppletItemManager.objCulture);
+                                    enmRetVal = PutHartDate(bytArrValue, bShadow, bIntern, false);
                                 }
                             }
                         }
@@ -2034,10 +2033,10 @@ namespace DRAVEVIO.DTM500.Library
                         if (enmFormatId == FormatId.ASCII_T)
                         {
                             if (bDataBase)
-                                enmRetVal = DTGHelper.ConvertAsciiToOctetsIntern(sValue, ref sAr);
+                                enmRetVal = DTGHelper.ConvertAsciiToOctetsIntern(sValue, ref bytArrValue);
                             else
                             {
-                                sAr = Encoding.ASCII.GetBytes(sValue);
+                                bytArrValue = Encoding.ASCII.GetBytes(sValue);
                                 enmRetVal = GeneralCodes.OK;
                             }
                         }
@@ -2046,13 +2045,13 @@ namespace DRAVEVIO.DTM500.Library
                             intI = 0;
                             string[] atArray = sValue.Split(new string[] { " " },
                                     StringSplitOptions.RemoveEmptyEntries);
-                            sAr = new byte[atArray.Length];
+                            bytArrValue = new byte[atArray.Length];
                             foreach (string tempStr in atArray)
                             {
                                 enmRetVal = DTGHelper.ConvertStringToLong(tempStr, ref intN);
                                 if (enmRetVal == GeneralCodes.OK && intN < 256 && intN >= 0)
                                 {
-                                    sAr[intI++] = Convert.ToByte(intN);
+                                    bytArrValue[intI++] = Convert.ToByte(intN);
                                 }
                                 else
                                 {
@@ -2063,13 +2062,13 @@ namespace DRAVEVIO.DTM500.Library
                             }
                             if (enmRetVal == GeneralCodes.OK)
                             {
-                                byte[] bytAr = (byte[])sAr.Clone();
-                                sAr = new byte[intI];
-                                bytAr.CopyTo(sAr, 0);
+                                byte[] bytAr = (byte[])bytArrValue.Clone();
+                                bytArrValue = new byte[intI];
+                                bytAr.CopyTo(bytArrValue, 0);
                             }
                         }
                         if (enmRetVal == GeneralCodes.OK)
-                            enmRetVal = PutOctets(sAr, bShadow, bIntern, false);
+                            enmRetVal = PutOctets(bytArrValue, bShadow, bIntern, false);
                         break;
                     default:
                         enmRetVal = GeneralCodes.INT_INVALID_ARG;
@@ -2174,9 +2173,9 @@ namespace DRAVEVIO.DTM500.Library
                             else
                             {
                                 if (enmFormatId == FormatId.TIME_T)
-                                    sValue = strTemp.ToString();
+                                    sValue = strTemp;
                                 else
-                                    sValue = String.Copy(strTemp);
+                                    sValue = strTemp;
                             }
                         }
                         break;
@@ -2189,7 +2188,7 @@ namespace DRAVEVIO.DTM500.Library
                             {
                                 case FormatId.BINARY_LONG_T:
                                     if ((intVal & 4294967294) > 0)
-                                        sValue = "0b" + DTGHelper.FncLongToBinString(intVal);
+                                        sValue = AppletHelper.BINPREFIX + DTGHelper.FncLongToBinString(intVal);
                                     else
                                         sValue = intVal.ToString(objAppletItemManager.objCulture);
                                     break;
@@ -2218,7 +2217,7 @@ namespace DRAVEVIO.DTM500.Library
                             {
                                 case FormatId.BINARY_LONG_T:
                                     if ((uintVal & 4294967294) > 0)
-                                        sValue = "0b" + Convert.ToString(uintVal, 2);
+                                        sValue = AppletHelper.BINPREFIX + Convert.ToString(uintVal, 2);
                                     else
                                         sValue = uintVal.ToString(objAppletItemManager.objCulture);
                                     break;
@@ -2286,7 +2285,7 @@ namespace DRAVEVIO.DTM500.Library
 
                                         if ((intVal & 4294967294) > 0)
                                         {
-                                            str = "0b" + DTGHelper.FncLongToBinString(intVal);
+                                            str = AppletHelper.BINPREFIX + DTGHelper.FncLongToBinString(intVal);
                                         }
                                         else
                                             str = intVal.ToString(objAppletItemManager.objCulture);
@@ -2299,7 +2298,7 @@ namespace DRAVEVIO.DTM500.Library
                                     for (intI = 0; intI < abytArray.Length; intI++)
                                     {
                                         intVal = abytArray[intI];
-                                        str = "0x" + intVal.ToString("X");
+                                        str = AppletHelper.HEXPREFIX + intVal.ToString("X");
                                         sValue += str + " ";
                                     }
                                     sValue = sValue.TrimEnd(new char[] { });
@@ -2402,15 +2401,15 @@ namespace DRAVEVIO.DTM500.Library
         /// <summary>
         /// GetUInt method.
         /// </summary>
-        /// <param name="dblValue">The output value</param>
+        /// <param name="iValue">The output value</param>
         /// <param name="Idx">The status of the paramter</param>
         /// <param name="bOverride">False, as bypass not used</param>
         /// <returns>Success Failure</returns>
-        internal GeneralCodes GetUInt(ref int dblValue, AccessIdx Idx, bool bOverride)
+        internal GeneralCodes GetUInt(ref int iValue, AccessIdx Idx, bool bOverride)
         {
-            uint unitTemp = (uint)dblValue;
-            GeneralCodes enmRetVal = GetUIntEx(ref unitTemp, Idx, bOverride);
-            dblValue = (int)unitTemp;
+            uint uintTemp = (uint)iValue;
+            GeneralCodes enmRetVal = GetUIntEx(ref uintTemp, Idx, bOverride);
+            iValue = (int)uintTemp;
 
             return enmRetVal;
         }
@@ -2545,7 +2544,7 @@ namespace DRAVEVIO.DTM500.Library
                 if (enmRetVal == GeneralCodes.OK)
                 {
                     if (blnArrValues != null)
-                        bValue = Convert.ToBoolean(blnArrValues[(int)Idx], objAppletItemManager.objCulture);
+                        bValue = blnArrValues[(int)Idx];
                     else
                         bValue = Convert.ToBoolean(intArrValues[(int)Idx], objAppletItemManager.objCulture);
                 }
@@ -2585,7 +2584,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 if (enmRetval == GeneralCodes.OK)
                 {
-                    int upper = objbytArrValues.GetUpperBound(1); ;
+                    int upper = objbytArrValues.GetUpperBound(1);
                     bytAr = new byte[upper + 1];
                     while (upper >= 0)
                     {
@@ -2666,9 +2665,9 @@ namespace DRAVEVIO.DTM500.Library
         internal GeneralCodes GetInt(ref short iValue, AccessIdx Idx, bool bOverride)
         {
             int iTempVal = iValue;
-            GeneralCodes enrRetVal = GetIntEx(ref iTempVal, Idx, bOverride);
+            GeneralCodes enmRetVal = GetIntEx(ref iTempVal, Idx, bOverride);
             iValue = (short)iTempVal;
-            return enrRetVal;
+            return enmRetVal;
         }
 
         /// <summary>
@@ -2786,18 +2785,18 @@ namespace DRAVEVIO.DTM500.Library
                 return GeneralCodes.FAILED;
             }
         }
-        internal GeneralCodes GetDouble(ref double sngValue, AccessIdx Idx, bool bOverride)
+        internal GeneralCodes GetDouble(ref double dValue, AccessIdx Idx, bool bOverride)
         {
             try
             {
                 bool blnShadowRequire = (Idx == AccessIdx.VALUE_IDX) ? true : false;
                 GeneralCodes enmRetVal = IsReadable(DataTypeId.EFLOAT_PARM, blnShadowRequire, bOverride);
                 if (enmRetVal == GeneralCodes.OK)
-                    sngValue = dblArrValues[(int)Idx];
+                    dValue = dblArrValues[(int)Idx];
                 else
                     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.CRITICAL_ERROR, "GetFloat- For " + strPrpName + " Value Can't be read (access not Allowed)");
                 if (GeneralCodes.OK != enmRetVal)
-                    AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.DEBUG, "GetFloat- For " + strPrpName + " Value is " + sngValue.ToString(objAppletItemManager.objCulture));
+                    AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.DEBUG, "GetFloat- For " + strPrpName + " Value is " + dValue.ToString(objAppletItemManager.objCulture));
 
                 return enmRetVal;
             }
@@ -2852,7 +2851,7 @@ namespace DRAVEVIO.DTM500.Library
         /// <param name="objViewEntryData">The View entry information</param>
         /// <param name="lstViewEntryData">The output list holding the viewentry.</param>
         /// <returns>Status whether the operation is successful or not.</returns>
-        private GeneralCodes RegestrationViewHelper(ViewEntryData objViewEntryData,
+        private GeneralCodes RegistrationViewHelper(ViewEntryData objViewEntryData,
             ref List<ViewEntryData> lstViewEntryData)
         {
             int intPos = FindView(lstViewEntryData, objViewEntryData.iView);
@@ -2879,7 +2878,7 @@ namespace DRAVEVIO.DTM500.Library
         /// <param name="iView">The View ID which needs to be unregistered and removed.</param>
         /// <param name="lstViewEntryData">The list containing the view entry</param>
         /// <returns>Success Failure</returns>
-        private GeneralCodes UnregestrationViewHelper(int iView,
+        private GeneralCodes UnregistrationViewHelper(int iView,
            ref List<ViewEntryData> lstViewEntryData)
         {
             int intPos = FindView(lstViewEntryData, iView);
@@ -2897,7 +2896,7 @@ namespace DRAVEVIO.DTM500.Library
             }
             else
             {
-                AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.WARNING, "UnregestrationViewHelper- Invlalid View Id " + iView.ToString(objAppletItemManager.objCulture));
+                AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.WARNING, "UnregistrationViewHelper- Invlalid View Id " + iView.ToString(objAppletItemManager.objCulture));
                 return GeneralCodes.INVALID_CONVERSION;
             }
             return GeneralCodes.OK;
