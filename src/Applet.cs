@@ -80,7 +80,7 @@ namespace DRAVEVIO.DTM500.Library
         internal const string SEQ_DOWNLOAD = "download";
 
         //Form manager
-        internal const string STARTALWAVSVIEW = "StartAlwaysView";
+        internal const string STARTALWAYSVIEW = "StartAlwaysView";
 
         //Sequence Manger
         internal const int UL_IDX_MASK = 0x00ffffff;
@@ -157,7 +157,7 @@ namespace DRAVEVIO.DTM500.Library
 
         private Boolean blnDisposed = false;
 
-        private int intUploadDownloadStartedHandle = -1;
+        private int intUploadDownloadStartedHandle = AppletHelper.INVALID_HANDLE;
         #endregion
 
         #region IApplet Members
@@ -212,7 +212,7 @@ namespace DRAVEVIO.DTM500.Library
         }
 
         internal void subNotifyProgress(string sEntryName,
-                                       int intPercentOld)
+                                       int intPercent)
         {
             AppletProgress eNotifyingProgress = AppletProgress.AP_NoProgress;
 
@@ -232,7 +232,7 @@ namespace DRAVEVIO.DTM500.Library
             }
 
             if (eventProgress != null)
-                eventProgress(this, new EventProgressEventArgs(eNotifyingProgress, intPercentOld));
+                eventProgress(this, new EventProgressEventArgs(eNotifyingProgress, intPercent));
         }
         //support run sequence from user interface
         internal GeneralCodes StartSequence(string sSequence)
@@ -323,7 +323,7 @@ namespace DRAVEVIO.DTM500.Library
             Boolean blnCommandLoadOnly = false;
 
             objAppItemManagerInst = new AppletItemManager(objExposed);
-            ((AppletItemManager)objAppItemManagerInst).DDInstance = objDDM;
+            ((AppletItemManager)objAppItemManagerInst).DDManagInstance = objDDM;
 
             objRecordManag = new RecordManager(objExposed);
             objRecordManag.DDInstance = objDDM;
@@ -355,7 +355,6 @@ namespace DRAVEVIO.DTM500.Library
 
             AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.Info,
                                                   "Done the SVD file parsing");
-            Manager objManag;
 
             if (LoadOptions.Length > 0)
             {
@@ -372,8 +371,6 @@ namespace DRAVEVIO.DTM500.Library
 
             }
 
-            ((AppletItemManager)objAppItemManagerInst).DDManagInstance = objDDM;
-
             if (gcRetValue == GeneralCodes.NO_ERROR)
                 gcRetValue = ((AppletItemManager)objAppItemManagerInst).fncInitFromDDM() ;
             if (gcRetValue == GeneralCodes.NO_ERROR)
@@ -381,12 +378,10 @@ namespace DRAVEVIO.DTM500.Library
             if (gcRetValue == GeneralCodes.NO_ERROR)
                 gcRetValue = objSequenceManager.InitFromDDM();
 
-            objManag = objRecordManag;
             if (gcRetValue == GeneralCodes.NO_ERROR)
-                gcRetValue = objManag.SecondInit();
-            objManag = objSequenceManager;
+                gcRetValue = objRecordManag.SecondInit();
             if (gcRetValue == GeneralCodes.NO_ERROR)
-                gcRetValue = objManag.SecondInit();
+                gcRetValue = objSequenceManager.SecondInit();
 
             if (gcRetValue != GeneralCodes.NO_ERROR)
             {
@@ -428,7 +423,7 @@ namespace DRAVEVIO.DTM500.Library
             if (!blnCommandLoadOnly)
             {
                 String sView = string.Empty;
-                gcRetValue = objDDM.GetGeneralString("StartAlwaysView", out sView);
+                gcRetValue = objDDM.GetGeneralString(AppletHelper.STARTALWAYSVIEW, out sView);
                 if (gcRetValue == GeneralCodes.NO_ERROR)
                 {
                     gcRetValue = StartView(sView);
@@ -512,7 +507,7 @@ namespace DRAVEVIO.DTM500.Library
                 AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.Verbose, "Queue State:objRecordManag not null");
                 DTGUserActionLogUtils.Log(objExposed, DTGUserActionConstants.DTM_Tooltip_FromDevice, "Start");
 
-                if (intUploadDownloadStartedHandle == -1)
+                if (intUploadDownloadStartedHandle == AppletHelper.INVALID_HANDLE)
                 {
                     AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(strComponentName, Severity.Verbose, "Queue State:intUploadDownloadStartedHandle  is invalid");
                     objAppItemManagerInst.GetItemHandle("&&private&&UploadDownloadStarted", out intUploadDownloadStartedHandle);
@@ -536,7 +531,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 DTGUserActionLogUtils.Log(objExposed, "DTM_Tooltip_ToDevice", "Start");
 
-                if (intUploadDownloadStartedHandle == -1)
+                if (intUploadDownloadStartedHandle == AppletHelper.INVALID_HANDLE)
                     objAppItemManagerInst.GetItemHandle("&&private&&UploadDownloadStarted", out intUploadDownloadStartedHandle);
                 objAppItemManagerInst.fncPutBooleanValue(intUploadDownloadStartedHandle, true);
 
@@ -649,10 +644,10 @@ namespace DRAVEVIO.DTM500.Library
         GeneralCodes IApplet.ForceSequence(string sSequence)
         {
 
-            if (String.Compare(sSequence, "download", true) == 0 ||
-                String.Compare(sSequence, "upload", true) == 0)
+            if (String.Compare(sSequence, AppletHelper.SEQ_DOWNLOAD, true) == 0 ||
+                String.Compare(sSequence, AppletHelper.SEQ_UPLOAD, true) == 0)
             {
-                if (intUploadDownloadStartedHandle == -1)
+                if (intUploadDownloadStartedHandle == AppletHelper.INVALID_HANDLE)
                     objAppItemManagerInst.GetItemHandle("&&private&&UploadDownloadStarted", out intUploadDownloadStartedHandle);
 
                 AppletItemManagerInstance.fncPutBooleanValue(intUploadDownloadStartedHandle, true);
@@ -665,10 +660,10 @@ namespace DRAVEVIO.DTM500.Library
 
         GeneralCodes IApplet.StartSequence(string sSequence)
         {
-            if (String.Compare(sSequence, "download", true) == 0 ||
-                String.Compare(sSequence, "upload", true) == 0)
+            if (String.Compare(sSequence, AppletHelper.SEQ_DOWNLOAD, true) == 0 ||
+                String.Compare(sSequence, AppletHelper.SEQ_UPLOAD, true) == 0)
             {
-                if (intUploadDownloadStartedHandle == -1)
+                if (intUploadDownloadStartedHandle == AppletHelper.INVALID_HANDLE)
                     objAppItemManagerInst.GetItemHandle("&&private&&UploadDownloadStarted", out intUploadDownloadStartedHandle);
 
                 AppletItemManagerInstance.fncPutBooleanValue(intUploadDownloadStartedHandle, true);
@@ -690,7 +685,6 @@ namespace DRAVEVIO.DTM500.Library
             return GeneralCodes.eCMUTOBJMNGR_INTERNALERROR;
         }
 
-        //cs for CloseForm
         GeneralCodes IApplet.CloseForm(string sViewClass)
         {
             if (objAppItemManagerInst != null)

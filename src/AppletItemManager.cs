@@ -52,11 +52,6 @@ namespace DRAVEVIO.DTM500.Library
 
         #region Properties
 
-        internal IDDManager DDInstance
-        {
-            set { objDDManager = value; }
-        }
-
         internal IDDManager DDManagInstance
         {
             get { return objDDManager; }
