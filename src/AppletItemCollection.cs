@@ -38,9 +38,9 @@ namespace DRAVEVIO.DTM500.Library
 
         internal HelpInfoForAppletItem()
         {
-            this.intCurrentMaxIdx = -1;
-            this.intCurrentMinIdx = -1;
-            this.intEnumDdmHandle = -1;
+            this.intCurrentMaxIdx = AppletHelper.INVALID_HANDLE;
+            this.intCurrentMinIdx = AppletHelper.INVALID_HANDLE;
+            this.intEnumDdmHandle = AppletHelper.INVALID_HANDLE;
             this.lstViewsForShadow = new List<ViewEntryData>();
             this.strFormatData = string.Empty;
         }

@@ -108,11 +108,11 @@ namespace DRAVEVIO.DTM500.Library
     /// </summary>
     internal override GeneralCodes FindItem(string sItemName, out int iIndex)
     {
-      iIndex = -1;
+      iIndex = AppletHelper.INVALID_HANDLE;
       try
       {
         if (!objDictHandleNameCol.TryGetValue(sItemName.ToUpper(new CultureInfo(intCountryCode)), out iIndex))
-          iIndex = -1;
+          iIndex = AppletHelper.INVALID_HANDLE;
         return GeneralCodes.S_OK;
       }
       catch (ArgumentNullException exArgNullExp)

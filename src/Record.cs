@@ -1569,7 +1569,7 @@ namespace DRAVEVIO.DTM500.Library
                                 AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.SEV_DEBUG_HALT, "IItem.InitFromDDM Not able to find Item in the collection " + fstrfieldlist[loopvar].strObjectIdentifier);
                                 return GeneralCodes.FAILED;
                             }
-                            if (intItemHandle != -1)
+                            if (intItemHandle != AppletHelper.INVALID_HANDLE)
                             {
                                 AppletItem objItem = (AppletItem)objAppletItemManager[intItemHandle];
                                 objFields.iApItmOrConst = intItemHandle;

@@ -29,11 +29,11 @@ namespace DRAVEVIO.DTM500.Library
 
         internal override GeneralCodes FindItem(string sItemName, out int iIndex)
         {
-            iIndex = -1;
+            iIndex = AppletHelper.INVALID_HANDLE;
             try
             {
                 if (!this.objDictHandleNameCol.TryGetValue(sItemName.ToUpper(new CultureInfo(intCountryCode)), out iIndex))
-                    iIndex = -1;
+                    iIndex = AppletHelper.INVALID_HANDLE;
 
                 return GeneralCodes.OK;
             }
@@ -227,7 +227,7 @@ namespace DRAVEVIO.DTM500.Library
             }
             else
             {
-                int intRetValue = -1;
+                int intRetValue = AppletHelper.INVALID_HANDLE;
                 int intEndIndex = this.lstSequenceItems.Count - 1;
                 AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:inside SearchActiveSequenceHandlethis.lstSequenceItems.Count " + this.lstSequenceItems.Count.ToString(this.objAppItemManager.objCulture));
                 for (int intCounter = 1; intCounter <= intEndIndex; intCounter++)
@@ -280,7 +280,7 @@ namespace DRAVEVIO.DTM500.Library
             GeneralCodes retCode = this.FindItem(sSequenceName, out intIdx);
 
             AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel3, "Queue State:find upload handle ");
-            if (intIdx > -1)
+            if (intIdx > AppletHelper.INVALID_HANDLE)
             {
 
                 AppletHelper.objDTGDebuggerHelper.DTGTraceMessage(this.strComponentName, Severity.InfoLevel2, "Queue State:Inside the StartSequence method and Sequence is found in collection " + sSequenceName);
