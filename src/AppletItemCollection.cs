@@ -58,11 +58,11 @@ namespace DRAVEVIO.DTM500.Library
     internal class AppletItemCollection
     {
         internal List<AppletItem> lstAppletItems;
-        internal int[] intArrOldValueStates;//1.0 Replacing pOldValueStates
+        internal int[] intArrOldValueStates;
         internal AppletItemCollection()
         {
             this.lstAppletItems = new List<AppletItem>();
-            this.lstAppletItems.Add(new AppletItem());//Extra element added in this version of DTM500
+            this.lstAppletItems.Add(new AppletItem());//dummy entry at index 0: a handle is the list index
             this.intArrOldValueStates = new int[0];
         }
     };

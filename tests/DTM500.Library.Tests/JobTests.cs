@@ -14,7 +14,7 @@ namespace DTM500.Library.Tests
     public class JobTests
     {
         [Fact]
-        public void Job1_InitializeBuildsTheDeviceFromTheSvd()
+        public void InitializeBuildsTheDeviceFromTheSvd()
         {
             Session s = new Session(bConnect: false);
 
@@ -35,7 +35,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job2_ValuesAreWrittenTypedAndAsTextWithinTheirLimitsAndViewsAreTold()
+        public void ValuesAreWrittenTypedAndAsTextWithinTheirLimitsAndViewsAreTold()
         {
             Session s = new Session(bConnect: false);
             TestView objView = new TestView();
@@ -69,7 +69,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job3_ConnectSetBusAddressAndDisconnect()
+        public void ConnectSetBusAddressAndDisconnect()
         {
             Session s = new Session(bConnect: false);
             Assert.Equal(GeneralCodes.S_OK, s.Applet.Connect());
@@ -86,7 +86,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job4_LoadFromDeviceGivesTheDevicesData()
+        public void LoadFromDeviceGivesTheDevicesData()
         {
             Session s = new Session();
             Assert.Equal(GeneralCodes.OK, s.Applet.LoadFromDevice());
@@ -113,7 +113,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job5_SaveToDeviceWritesTheChangedRecordUnlessTheDeviceIsLocked()
+        public void SaveToDeviceWritesTheChangedRecordUnlessTheDeviceIsLocked()
         {
             Session s = new Session();
             s.Applet.LoadFromDevice();
@@ -141,7 +141,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job6_NamedForcedAndAdjustSequencesReportTheirProgress()
+        public void NamedForcedAndAdjustSequencesReportTheirProgress()
         {
             Session s = new Session();
             s.Applet.LoadFromDevice();
@@ -163,7 +163,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job7_AViewWithAnIntervalGetsTheDevicesValueWithoutASequence()
+        public void AViewWithAnIntervalGetsTheDevicesValueWithoutASequence()
         {
             // a delay in the settings that is not a number is not taken
             string strConfig = File.ReadAllText(DTM500Config.CONFIG_FILE_PATH);
@@ -196,7 +196,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job8_TheDataSetIsSavedLoadedAndComparedInTheInstanceData()
+        public void TheDataSetIsSavedLoadedAndComparedInTheInstanceData()
         {
             Session s = new Session();
             s.Applet.LoadFromDevice();
@@ -241,7 +241,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job9_ViewsAndFormsAreStartedAndClosedThroughTheFrame()
+        public void ViewsAndFormsAreStartedAndClosedThroughTheFrame()
         {
             Session s = new Session(bConnect: false);
             Assert.Equal(GeneralCodes.OK, s.Applet.StartForm("TrendForm"));
@@ -263,7 +263,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job10_ISequenceChangesTheRecordsOfASequence()
+        public void ISequenceChangesTheRecordsOfASequence()
         {
             Session s = new Session();
             ISequence objSequence = s.objApplet.SequenceManagerInstance;
@@ -289,7 +289,7 @@ namespace DTM500.Library.Tests
         }
 
         [Fact]
-        public void Job11_DestroyAndDisposeLeaveNoTimerRunning()
+        public void DestroyAndDisposeLeaveNoTimerRunning()
         {
             new Applet(new Exposed()).Dispose();
             foreach (bool blnDispose in new[] { false, true })
