@@ -575,7 +575,6 @@ namespace DRAVEVIO.DTM500.Library
       _tagRequestType = new RequestType();
       int index = 0;
       string lookUpKey = "";
-      string tagRecordName = "";
       if (objReadRecordForAppletItem.ContainsKey("TAG"))
       {
         lookUpKey = "TAG";
@@ -587,7 +586,6 @@ namespace DRAVEVIO.DTM500.Library
       if (objReadRecordForAppletItem.ContainsKey("TAG") || objReadRecordForAppletItem.ContainsKey("tag"))
       {
         index = this.objReadRecordForAppletItem[lookUpKey];
-        tagRecordName = ((IItem)lstRecords[index]).ItemName;
         IItem csRecord = lstRecords[index];
         _tagRequestType.iRecordControlHandle = index;
         bool fFound = false;
@@ -1085,7 +1083,7 @@ namespace DRAVEVIO.DTM500.Library
                   else
                   {
                     AppletHelper.objDTGDebuggerHelper.DTGDebugMessage(strComponentName, Severity.E_WARNINGS, "Instance for ICServerRequest is null");
-                    eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, GeneralCodes.E_CSV_NOT_AVAILABLE); ;
+                    eRet = lstRecords[iUserlong].SetState(RecordState.WriteFailure, GeneralCodes.E_CSV_NOT_AVAILABLE);
                   }
                   break;
                 }
@@ -1108,7 +1106,6 @@ namespace DRAVEVIO.DTM500.Library
 
   internal void CheckAndRemoveInvalidRecords(SequenceType seqType, ref List<string> recordNames, ref RecSeqStatus enmRecSeqStatus)
   {
-    string sRecordName = string.Empty;
     Boolean found = false;
     Boolean RecordFound = false;
     bool IsReadType = seqType == SequenceType.Read ? true : false;
