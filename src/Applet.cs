@@ -19,7 +19,7 @@ namespace DRAVEVIO.DTM500.Library
         internal static DTGDebuggerHelper objDTGDebuggerHelper = DTGDebuggerHelper.GetInstance;
 
         //used for Database operation
-        internal const string DATABASESEPERATOR = "\t";
+        internal const string DATABASESEPARATOR = "\t";
         internal const string DATABASEVALID = "Valid:";
         internal const string DATABASEPROTCNT = "ProtCnt:";
 

@@ -520,8 +520,8 @@ namespace DRAVEVIO.DTM500.Library
             GeneralCodes enmRetVal = objItem.GetValueAsString(ref strValue, AccessIdx.VALUE_IDX, true);
             if (enmRetVal == GeneralCodes.OK)
                 enmRetVal = objFbInstanceData.WriteData(((IItem)objItem).ItemName, strValue
-                                + AppletHelper.DATABASESEPERATOR + AppletHelper.DATABASEVALID + objItem.State.ToString(CultureInfo.InvariantCulture)
-                                + AppletHelper.DATABASESEPERATOR + AppletHelper.DATABASEPROTCNT + objItem.Protect.ToString(CultureInfo.InvariantCulture));
+                                + AppletHelper.DATABASESEPARATOR + AppletHelper.DATABASEVALID + objItem.State.ToString(CultureInfo.InvariantCulture)
+                                + AppletHelper.DATABASESEPARATOR + AppletHelper.DATABASEPROTCNT + objItem.Protect.ToString(CultureInfo.InvariantCulture));
             if (enmRetVal == GeneralCodes.OK)
                 objItem.State |= AppletHelper.APPLETITEM_STATE_VALUE_2FILE_OK;
             return enmRetVal;
