@@ -167,7 +167,7 @@ namespace DRAVEVIO.DTM500.Library
             // to calculate the minimum cyclic-time needed
 
             // to check if the record is also placed in view-Items
-            int                     intFieldMask              = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
+            int                     intFieldMask            = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
             foreach (  Record . Fields objFields in lstFields )
             {
                 if ((objFields . iBitMask & intFieldMask) == intFieldMask)
@@ -243,7 +243,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 // look into the each Fields member details and check if the state of record is changed to the specific state 
                 // in that case consider that the Record is also needed
-                int                                 intFieldMask          = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
+                int                                 intFieldMask        = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                 if ( ! bIsNeeded )
                 {
                     int         iFieldCount         = lstFields . Count - 1;
@@ -301,7 +301,7 @@ namespace DRAVEVIO.DTM500.Library
         {
             if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )           // 0x00000008
             { 
-                int                     intFieldMask              = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
+                int                     intFieldMask            = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                 List<int>              lstAppItems             = new List<int>();
                 int[]                  intArrAppItems;
 
@@ -335,7 +335,7 @@ namespace DRAVEVIO.DTM500.Library
                     bool        bValue          = false;
                     byte[]      bytArrValue     = null;
                     UInt32      uintValue       = 0;
-                    int         intFieldMask      = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
+                    int         intFieldMask    = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
             
                     foreach (  Record . Fields objFields in lstFields )
                     {
@@ -458,7 +458,7 @@ namespace DRAVEVIO.DTM500.Library
                                              byte                   bytDataLen,
                                              ref int [ ]            iArrData )
         {
-            bool                                bDataTooShort    = false;
+            bool                                bDataTooShort   = false;
             int[]                               intArrTelData  = new int[0];
             
             GeneralCodes                        enmRetVal       = ((IAppletItemManager)objAppletItemManager) . fncGetOctets (   intResponseHandle,    
@@ -605,7 +605,7 @@ namespace DRAVEVIO.DTM500.Library
                                 AppletHelper . objDTGDebuggerHelper . DTGTraceMessage( strComponentName , Severity .  SEV_DEBUG_RECORDS , "Queue State Notify " + enmCurrentRecordState.ToString());
                                 if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )   //0x00000008
                                 {
-                                    int     intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
+                                    int     intFieldMask        = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
                                     for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                     {
                                         if ( intFieldMask == ( intFieldMask & lstFields[intCount] . iBitMask ) )
@@ -641,7 +641,7 @@ namespace DRAVEVIO.DTM500.Library
                             AppletHelper . objDTGDebuggerHelper . DTGTraceMessage( strComponentName , Severity .  SEV_DEBUG_RECORDS , "Queue State Notify " + enmCurrentRecordState.ToString());
                             if ( ( intBitMask & CONST_BIT_HAVE_READ_FIELDSOUT ) > 0 )   //0x00000008
                             {
-                                int     intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
+                                int     intFieldMask        = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
                                 for ( intCount = 0 ; intCount < lstFields . Count ; intCount++ )
                                 {
                                     if ( intFieldMask == ( intFieldMask & lstFields[intCount] . iBitMask ) )
@@ -825,13 +825,13 @@ namespace DRAVEVIO.DTM500.Library
             string              strValue        = string . Empty;
             int[]               iArrValue       = new int[0];
 
-            bDataTooShort                        = false;
+            bDataTooShort                       = false;
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity  . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 1 Method Called");
             AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity  . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 2" + lstFields . Count);
             if ( ( intBitMask & ( CONST_BIT_HAVE_READ_FIELDSOUT | CONST_BIT_HAVE_WRITE_FIELDSOUT ) ) > 0 ) //0x00000028
             {
                 AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( "DecodeResponseForFieldsOut", Severity . SEV_DEBUG_HALT , "DecodeResponseForFieldsOut 3 Inside if Condition.Mask Value " + intBitMask);
-                int         intFieldMask          = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
+                int         intFieldMask        = CONST_BIT_DIRECTION_RESPONSE | CONST_BIT_IS_APPLET_ITEM;
 
                 foreach ( Record . Fields objFields in lstFields )
                 {
@@ -848,7 +848,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for UINT" );
-                                    bDataTooShort            = true;
+                                    bDataTooShort           = true;
                                 }
                                 else
                                 {
@@ -869,7 +869,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for INT" );
-                                    bDataTooShort            = true;
+                                    bDataTooShort           = true;
                                 }
                                 else
                                 {
@@ -890,7 +890,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for FLOAT" );
-                                    bDataTooShort            = true;
+                                    bDataTooShort           = true;
                                 }
                                 else
                                 {
@@ -910,7 +910,7 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * ( bytDataLen ) ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for Double" );
-                                    bDataTooShort            = true;
+                                    bDataTooShort           = true;
                                 }
                                 else
                                 {
@@ -944,7 +944,7 @@ namespace DRAVEVIO.DTM500.Library
                                                                                          true );
                                 }
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataTooShort            = true;
+                                    bDataTooShort           = true;
                                 break;
                             case DataTypeId . String :
                                 lngValue                = ( 8 * bytDataLen ) - objFields . iBitOffsetFromDataStart;
@@ -962,13 +962,13 @@ namespace DRAVEVIO.DTM500.Library
                                                                                          true );
                                 }
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataTooShort        = true;
+                                    bDataTooShort       = true;
                                 break;
                             case DataTypeId . Bcd :
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for BCD" );
-                                    bDataTooShort        = true;
+                                    bDataTooShort       = true;
                                 }
                                 else
                                 {
@@ -1002,12 +1002,12 @@ namespace DRAVEVIO.DTM500.Library
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
                                 {
                                     AppletHelper . objDTGDebuggerHelper . DTGDebugMessage ( strComponentName, Severity . SEV_DEBUG_OBJECTS, "Data is too short inside DecodeResponseFieldsOut for PCA" );
-                                    bDataTooShort    = true;
+                                    bDataTooShort   = true;
                                 }
                                 break;
                             case DataTypeId . HartDate :
                                 if ( ( objFields . iBitLen + objFields . iBitOffsetFromDataStart ) > ( 8 * bytDataLen ) )
-                                    bDataTooShort    = true;
+                                    bDataTooShort   = true;
                                 else
                                 {
                                     iArrValue       = new int [3];
@@ -1072,7 +1072,7 @@ namespace DRAVEVIO.DTM500.Library
             {
                 if ( ( intBitMask & ( CONST_BIT_HAVE_READ_FIELDSIN | CONST_BIT_HAVE_WRITE_FIELDSIN ) ) > 0 )          // 0x00000014
                 {
-                    int         intFieldMask          = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
+                    int         intFieldMask        = CONST_BIT_DIRECTION_REQUEST | CONST_BIT_IS_APPLET_ITEM;
                     foreach (  Record . Fields objFields in lstFields )
                     {
                         if ( ( intFieldMask & objFields . iBitMask) == intFieldMask )               //0x0000000C)
